@@ -1,0 +1,21 @@
+using UnityEngine;
+using ACCESS.AccessReflection;
+using ACCESS.FSM.Inteface;
+using ACCESS.FSM;
+using ACCESS.Attributes;
+
+[Group("Network")]
+public class AccessOnNetworkPlayerDisconnected : AccessEventHandler {
+	/// <summary>
+	/// Unity calls this on the server when a player leaves; with usingFsm set, the event fires only
+	/// while one of fsmStates is active.
+	/// </summary>
+	void OnPlayerDisconnected(NetworkPlayer player) { 
+		if(usingFsm) { 
+			if(!FSMCore.IsAnyStateActive(fsmStates)) {
+				return; 
+			} 
+		}
+		OnEvent();
+	}
+}
