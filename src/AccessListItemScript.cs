@@ -75,12 +75,12 @@ public class AccessListItemScript : AccessStyleScript
 			
 			if(list.isPressed && AccessInputManager.GetMouseButton(0))
 			{
-				State = isOn ? AccessStyleState.NORMAL_ON_PRESSED : AccessStyleState.NORMAL_PRESSED;
+				State = isOn ? AccessStyleState.ON_ACTIVE : AccessStyleState.ACTIVE;
 				Manager.MessageCall(this, "ListItem", this);
 			}
 			else
 			{
-				State = isOn ? AccessStyleState.NORMAL_ON : AccessStyleState.NORMAL;
+				State = isOn ? AccessStyleState.ON_NORMAL : AccessStyleState.NORMAL;
 			}
 
 			if(_Collider(false))
@@ -88,7 +88,7 @@ public class AccessListItemScript : AccessStyleScript
 		}
 		else
 		{
-			State = isOn ? AccessStyleState.HOVER_ON : AccessStyleState.HOVER;
+			State = isOn ? AccessStyleState.ON_HOVER : AccessStyleState.HOVER;
 		}
 	}
 

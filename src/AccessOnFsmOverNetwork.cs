@@ -1,7 +1,5 @@
 using UnityEngine;
-using ACCESS.AccessReflection;
 using ACCESS.FSM;
-using ACCESS.FSM.Inteface;
 using System;
 using ACCESS.Attributes;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ACCESS.AccessReflection;
-using ACCESS.FSM.Inteface;
 using ACCESS.FSM;
 using ACCESS.Attributes;
 

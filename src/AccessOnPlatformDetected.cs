@@ -1,5 +1,4 @@
 using UnityEngine;
-using ACCESS.AccessReflection;
 using System.Collections.Generic;
 using System.Linq;
 using ACCESS.Attributes;

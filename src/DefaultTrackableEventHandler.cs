@@ -1,6 +1,5 @@
 using UnityEngine;
 using ACCESS.FSM;
-using ACCESS.FSM.Inteface;
 
 /// <summary>
 /// A custom handler that implements the ITrackableEventHandler interface.

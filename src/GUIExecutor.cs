@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ACCESS.Attributes;
-using ACCESS.Constants;
 using ACCESS.Action;
-using ACCESS.Data;
 
 /// <summary>
 /// Replays the steps in itemTable in list order on each DoAction call. GUI calls can only run

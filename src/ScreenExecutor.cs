@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ACCESS.Attributes;
 using ACCESS.Action;
-using ACCESS.Variable;
-using ACCESS.Parameter;
  
 /// <summary>
 /// Applies designer-configured device screen settings, reading them from the static Screen class,

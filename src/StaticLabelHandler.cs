@@ -1,8 +1,6 @@
 using UnityEngine;
-using ACCESS.AccessReflection;
 using ACCESS.MultiLanguage;
 using ACCESS.Attributes;
-using ACCESS.FSM.Inteface;
 
 [Group("Text/Label")]
 public class StaticLabelHandler : AccessEventHandler, iLangTextObserver

@@ -516,7 +516,7 @@ public class XGUIContainer : XGUIObject
 	/// When disabled in the hierarchy, the container is still drawn during Repaint, greyed by
 	/// GUI.enabled, but it ignores input events.
 	/// </summary>
-	public virtual void OnXGUI(Event current, XGUIContainer owner)
+	public virtual void OnXGUI(Event current, XGUIContainer owner = null)
 	{
         guiEnabledInHierarchy = GetOnGuiEnabledInHierarchy(owner);
         if (!guiEnabledInHierarchy && current.type != EventType.Repaint)
@@ -642,7 +642,7 @@ public class XGUIContainer : XGUIObject
     /// </summary>
     /// <param name="current"></param>
     /// <param name="owner"></param>
-    public virtual void OnXGUIBegin(Event current, XGUIContainer owner)
+    public virtual void OnXGUIBegin(Event current, XGUIContainer owner = null)
     {
         ProcessGUIEvents(current, owner);
         SetOnGUIEnabled();
@@ -729,7 +729,7 @@ public class XGUIContainer : XGUIObject
     /// </summary>
     /// <param name="current"></param>
     /// <param name="owner"></param>
-	public virtual void OnXGUIEnd(UnityEngine.Event current, XGUIContainer owner)
+	public virtual void OnXGUIEnd(UnityEngine.Event current, XGUIContainer owner = null)
 	{
 		// Focus is requested at the end of the container's pass, after SetFocusName has named its
 		// box, and is cleared so it applies once.

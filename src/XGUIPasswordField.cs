@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XGUISolution.Span;
 
 [AddComponentMenu("XGUI/Password Field")]
 public class XGUIPasswordField : XGUITextField

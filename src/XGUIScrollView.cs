@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using XGUISolution.Helpers;
-using XGUISolution.Span;
 
 /// <summary>
 /// ScrollView container

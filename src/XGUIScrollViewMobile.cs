@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using XGUISolution.Helpers;
-using XGUISolution.Span;
 
 [AddComponentMenu("XGUI/XGUI ScrollView Mobile")]
 public class XGUIScrollViewMobile : XGUIScrollView

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XGUISolution.Span;
 
 [AddComponentMenu("XGUI/Text Field")]
 public class XGUITextField : XGUILabel

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XGUISolution.Span;
 
 [AddComponentMenu("XGUI/Texture")]
 public class XGUITexture : XGUIContainer

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XGUISolution.Span;
 
 [AddComponentMenu("XGUI/Texture with tex. coords")]
 public class XGUITextureWithTexCoords : XGUIContainer

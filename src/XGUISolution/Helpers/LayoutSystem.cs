@@ -271,7 +271,7 @@ namespace XGUISolution.Helpers
             switch (layoutAnchor)
             {
                 // None and UpperLeft leave pos unchanged, as does any value not listed.
-                case XGUIContainerEnums.LayoutAnchor.None:
+                case XGUIContainerEnums.LayoutAnchor.none:
                     break;
                 case XGUIContainerEnums.LayoutAnchor.UpperLeft:
                     break;

@@ -6,22 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Object = UnityEngine.Object;
 
-#region XGUI Attributes
-/// <summary>
-/// Show extended GUI content attribute.
-/// </summary>
-public class ShowExtendedGUIContentAttribute : PropertyAttribute {
-}
-
-/// <summary>
-/// Show extended GUI skin.
-/// </summary>
-public class ShowExtendedGUISkinAttribute : PropertyAttribute {
-	public ShowExtendedGUISkinAttribute(string s) {
-
-	}
-}
-#endregion
 
 #region XGUI enums class
 /// <summary>
