@@ -399,8 +399,8 @@ public class AccessImageScript : AccessLayoutScript
 	/// </summary>
 	internal override void AOnDisable()
 	{
-		// Destroys only the material held here; for atlas images this is the atlas material.
-		if (_material != null)
+		// Destroys only a material copy; atlas images hold the atlas page's shared material.
+		if (_material != null && !useAtlas)
 		{
 			DestroyImmediate(_material);
 		}

@@ -748,8 +748,7 @@ public class AccessLayoutScript : AccessEventHandler
 	}
 
 	/// <summary>
-	/// When the collider is first added it is not resized here. A kinematic Rigidbody is added with
-	/// it.
+	/// The collider is sized to the rect in world units. A kinematic Rigidbody is added with it.
 	/// </summary>
 	protected void CreateCollider()
 	{
@@ -763,6 +762,7 @@ public class AccessLayoutScript : AccessEventHandler
 			else
 			{
 				coll = gameObject.AddComponent<BoxCollider>();
+				coll.size = Size;
 			}
 
 			Rigidbody rig = gameObject.GetComponent<Rigidbody>();

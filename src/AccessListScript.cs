@@ -173,8 +173,8 @@ public class AccessListScript : AccessStyleScript
         AccessScrollPanelScript scrollPanel = GetComponentInChildren<AccessScrollPanelScript>();
 
         Vector2 pos = new Vector2();
-        // Position 1 is the top of the list: index 0 maps to 1, and index 5 of 10 maps to 0.5.
-        pos.y = 1 - (float)index / (float)items.Count;
+        // Position 1 is the top of the list: index 0 maps to 1, and the last index to 0.
+        pos.y = 1 - (float)index / (float)Mathf.Max(items.Count - 1, 1);
         scrollPanel.ScrollToPos(pos);
     }
 }

@@ -264,11 +264,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
         // Pixel delta of the last event divided by frame time gives pixels per second: 10 px over
         // 0.02 s is 500.
         float speed = slidingMode == SlidingMode.vertical ? _currentDelta.y*1f/Time.deltaTime : (_currentDelta.x*1f/Time.deltaTime); // slide speed in pixels per second
-        if (slidingMode == SlidingMode.vertical)
-        {
-            speed *= -1;
-        }
-        else
+        if (slidingMode != SlidingMode.vertical)
         {
             speed /= 0.5f;
         }
@@ -279,7 +275,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
         float endTime = Time.realtimeSinceStartup + time;
         while (Time.realtimeSinceStartup < endTime)
         {
-            float resist = maxPixelsPerSecond*scrollingCurve.Evaluate(Time.realtimeSinceStartup - time)*Time.deltaTime;
+            float resist = maxPixelsPerSecond*scrollingCurve.Evaluate(Time.realtimeSinceStartup - endTime + time)*Time.deltaTime;
             if(slidingMode == SlidingMode.vertical)
                 scrollPosition = new Vector2(scrollPosition.x, scrollPosition.y - speed*Time.deltaTime);
             else

@@ -91,8 +91,7 @@ public class XGUISetterCopyFrom : XGUISetter
         {
             XGUIContainer.Settings.CopySettings s = TargetContainer.containerSettings.copySettingsFrom;
 
-            // Only the flags are pushed here; the source container field is not written by this
-            // method.
+            s.copyFrom = copyFrom;
             s.copyInEditorOnly = copyInEditorOnly;
             s.CheckForMouse = CheckForMouse;
             

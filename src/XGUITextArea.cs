@@ -27,7 +27,7 @@ public class XGUITextArea : XGUILabel {
         guiEnabledInHierarchy = GetOnGuiEnabledInHierarchy(owner);
         if (guiEnabledInHierarchy)
         {
-            if (current.isKey)
+            if (current.type == EventType.KeyDown)
             {
                 if (OnTextReturnKeyDown != null)
                 {

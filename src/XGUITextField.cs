@@ -28,7 +28,7 @@ public class XGUITextField : XGUILabel
         guiEnabledInHierarchy = GetOnGuiEnabledInHierarchy(owner);
         if (guiEnabledInHierarchy)
         {
-            if (current.isKey)
+            if (current.type == EventType.KeyDown)
             {
                 if (OnTextReturnKeyDown != null)
                 {

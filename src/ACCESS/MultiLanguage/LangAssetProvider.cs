@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEditor;
 
 namespace ACCESS.MultiLanguage {
 	public class LangAssetProvider : iLangProvider {
@@ -16,6 +17,11 @@ namespace ACCESS.MultiLanguage {
 		}
 
 		private PrefabLanguageService LoadOrCreateAsset() {
+			asset = (PrefabLanguageService)AssetDatabase.LoadAssetAtPath(assetPath, typeof(PrefabLanguageService));
+			if (asset == null) {
+				asset = new PrefabLanguageService { languages = new List<SupportLanguages>() };
+				AssetDatabase.CreateAsset(asset, assetPath);
+			}
 			return asset;
 		}
 

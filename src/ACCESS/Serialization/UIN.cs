@@ -1,0 +1,10 @@
+namespace ACCESS.Serialization
+{
+    /// <summary>
+    /// 128-битный уникальный идентификатор объекта
+    /// </summary>
+    public struct UIN
+    {
+        internal ABCDStruct value;
+    }
+}

@@ -1,0 +1,2 @@
+public class AccessOnClick : AccessEventHandler {
+}
