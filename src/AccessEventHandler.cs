@@ -49,7 +49,7 @@ public class AccessEventHandler : MonoBehaviour
 				continue;
 			}
 			action.inAction = true;
-			if (false)
+			if (action.waitBeforeAction > 0)
 			{
 				StartCoroutine(DoActionDelayed(action, data));
 			}

@@ -12,7 +12,7 @@ public class AccessSlidePanelScript : AccessLayoutScript
 	public int posXMin;
 	public int posXMax;
 	public GameObject pagePrefab;
-	public float switchTime = 0.3f;
+	private float switchTime = 0.3f;
 
 	private AccessLayoutScript area;
 	private List<AccessLayoutScript> pages = new List<AccessLayoutScript>();

@@ -44,10 +44,16 @@ public class AccessTextScript : AccessLayoutScript
 					}
 				}
 
-				width = w == 0 ? Mathf.Max(width, lineWidth) : w;
+				if(w == 0)
+				{
+					width = Mathf.Max(width, lineWidth);
+				}
 			}
 
-			height = h == 0 ? lines.Length * font.info.Common.LineHeight : h;
+			if(h == 0)
+			{
+				height = lines.Length * font.info.Common.LineHeight;
+			}
 		}
 
 		base.Parse(_parent);

@@ -112,9 +112,8 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
 		if (isChanged || scrollAreaY != scrollAreaTransform.localPosition.y) {
 			scrollAreaY = scrollAreaTransform.localPosition.y;
 			// Maps the area's local y into -1..1 by taking away the pivot offset and dividing by
-			// the scrollable range (area minus panel height). Equal heights divide by zero, so the
-			// clamp below then works on an infinite or NaN value.
-			float factor = -2.0f * (scrollAreaY - 0.5f * scrollView.scrollArea.pivot.y * scrollAreaHeight * guiScript.ratioScreenToWorld.y) / (scrollAreaHeight - scrollPanelHeight) / guiScript.ratioScreenToWorld.y;
+			// the scrollable range (area minus panel height, at least one pixel).
+			float factor = -2.0f * (scrollAreaY - 0.5f * scrollView.scrollArea.pivot.y * scrollAreaHeight * guiScript.ratioScreenToWorld.y) / Mathf.Max(scrollAreaHeight - scrollPanelHeight, 1.0f) / guiScript.ratioScreenToWorld.y;
 			if (factor > 1.0f) factor = 1.0f;
 			else if (factor < -1.0f) factor = -1.0f;
 			// Turns factor into the handle's local y; travel is half of the track height minus the
@@ -149,7 +148,7 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
             }
             else _Transform().localPosition = new Vector3(_Transform().localPosition.x, deltaY, _Transform().localPosition.z);
             
-            float factor = deltaY / limitY;
+            float factor = limitY != 0 ? deltaY / limitY : 1.0f;
             if (factor > 1.0f) factor = 1.0f;
             else if (factor < -1.0f) factor = -1.0f;
             // Inverse of the mapping in the block above: factor -1..1 becomes the area's local y.

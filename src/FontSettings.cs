@@ -88,7 +88,7 @@ public class FontSettings
             // calculated container height, truncated: height 200 at 15 percent gives 30.
             if (fontSizeInPercents != 0)
             {
-                CorrectFontSize(gUIStyle, container, (int)(container.containerSettings.GetLastCalculatedPosition().height * 0.01f * (float)this.fontSizeInPercents));
+                CorrectFontSize(gUIStyle, container, (int)(container.containerSettings.GetLastCalculatedPosition().height * this.fontSizeInPercents / 100f));
             }
 
             gUIStyle.font = this.font;

@@ -257,7 +257,10 @@ public class AccessGuiTests
 		Assert.Same(clone.GetComponentInChildren<AccessScrollAreaScript>().transform, text.transform.parent);
 		Vector2 r = gui.ratioScreenToWorld;
 		Near(20 * r.x, clone.deltaScrollButtons.x); Near(20 * r.y, clone.deltaScrollButtons.y);
-		Assert.Equal(16, text.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+		// The text is sized from its lines (16 x 60 px); the first glyph sits at its top-left by its offsets.
+		Vector3[] glyphs = text.GetComponent<MeshFilter>().sharedMesh.vertices;
+		Assert.Equal(16, glyphs.Length);
+		Near(-7 * r.x, glyphs[1].x); Near(28 * r.y, glyphs[1].y);
 		Assert.Same(font.material, text.renderer.sharedMaterial);
 
 		label.isScroll = false;

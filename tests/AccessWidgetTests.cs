@@ -73,7 +73,7 @@ public class AccessWidgetTests
     static AccessVScrollbarHandleScript handle;
     static AccessButtonBaseScript uButton, dButton;
 
-    // A 200 px scroll view: panel and area (sized from content) on the left, a 20 px scrollbar on the
+    // A scroll view: panel and area (sized from content) on the left, a 20 px scrollbar on the
     // right with up and down buttons at its ends and the handle's track between them.
     static AccessScrollViewScript ScrollView(Component parent, float w, float h, Action<AccessScrollAreaScript> content)
     {
@@ -144,10 +144,30 @@ public class AccessWidgetTests
     // Page name and local x (in panel widths) in the area, and the area's x, in the order of the x.
     static string Pages()
     {
-        Transform area = slideArea;
         var pages = new SortedDictionary<float, string>();
-        foreach (Transform t in area) pages[t.localPosition.x / 5] = t.name + "@" + Math.Round(t.localPosition.x / 5, 2);
-        return string.Join(" ", pages.Values) + " area@" + Math.Round(area.localPosition.x / 5, 2);
+        foreach (Transform t in slideArea) pages[t.localPosition.x / 5] = t.name + "@" + (Math.Round(t.localPosition.x / 5, 2) + 0.0);
+        return string.Join(" ", pages.Values) + " area@" + (Math.Round(slideArea.localPosition.x / 5, 2) + 0.0);
+    }
+
+    // Buttons 100 x 40 px side by side at the bottom of the screen, sending on press.
+    static AccessButtonBaseScript[] Buttons(Component parent, params MessageName[] down)
+    {
+        return Array.ConvertAll(down, m => Button(parent, 100, 40, m, MessageName.NONE, MessageName.NONE, b =>
+        {
+            b.alignVertical = AccessLayoutScript.AlignVertical.BOTTOM;
+            b.spacingLeft = 110 * Array.IndexOf(down, m);
+        }));
+    }
+
+    static T Sample<T>() where T : MonoBehaviour
+    {
+        return new GameObject().AddComponent<T>();
+    }
+
+    static void Click(Component c)
+    {
+        Press(c);
+        Release();
     }
 
     static float Y(Component c) { return c.transform.localPosition.y; }
@@ -178,10 +198,8 @@ public class AccessWidgetTests
         var got = new List<bool>();
         Manager.MessageRegister<AccessCheckboxScript>(cam, MessageName.Demo_Checkbox_ShowObjCheckChanged, c => got.Add(c.isChecked));
         Host.Frame();
-        Press(box);
-        Release();
-        Press(box);
-        Release();
+        Click(box);
+        Click(box);
         Assert.Equal(new[] { true, false }, got);
         Assert.False(box.isChecked);
     }
@@ -194,9 +212,8 @@ public class AccessWidgetTests
         AccessLayoutScript content = null;
         AccessScrollViewScript view = ScrollView(gui, 200, 200, a => content = El<AccessLayoutScript>(a, 180, 800));
         view.deltaScrollButtons = new Vector2(0, 10 / 60f);
-        Host.Frame();
+        Host.Frames(2);
         Transform area = content.transform.parent;
-        Host.Frame();
         Assert.Equal(-5, Y(area), 3);
         Assert.Equal(1, Y(handle), 3); // track 160 px, handle 40 px: 60 px up
         Action<float, float> at = (areaPx, handlePx) => { Assert.Equal(areaPx / 60, Y(area), 3); Assert.Equal(handlePx / 60, Y(handle), 3); };
@@ -214,8 +231,7 @@ public class AccessWidgetTests
         Release();
         at(300, -60);
 
-        Press(uButton);
-        Release();
+        Click(uButton);
         at(290, -58);
 
         Press(handle, 40);   // on the track 20 px above the handle: its centre jumps there
@@ -227,8 +243,7 @@ public class AccessWidgetTests
         Release();
         at(-300, 60);
 
-        Press(uButton);
-        Release();
+        Click(uButton);
         at(-300, 60);
     }
 
@@ -283,5 +298,107 @@ public class AccessWidgetTests
         Assert.Equal(-2, panel.posXMin);
         Assert.Equal(2, panel.posXMax);
         Assert.Equal("AccessLayoutScript(Clone)@-2 Page0@-1 Page1@0 Page2@1 AccessLayoutScript(Clone)@2 area@1", Pages());
+    }
+
+    [Fact]
+    public void Samples_ButtonAndCheckbox()
+    {
+        AccessGUIScript gui = Root();
+        AccessButtonBaseScript left = Button(gui, 100, 40, MessageName.Demo_Button_LButtonDown, MessageName.Demo_Button_LButton, MessageName.Demo_Button_LButtonUp);
+        AccessButtonBaseScript right = Button(gui, 100, 40, MessageName.Demo_Button_RButtonDown, MessageName.Demo_Button_RButton, MessageName.Demo_Button_RButtonUp, b => b.alignHorizontal = AccessLayoutScript.AlignHorizontal.RIGHT);
+        TestButton sample = Sample<TestButton>();
+        sample.obj = new GameObject();
+        Host.Frame();
+        Press(left);
+        Host.Frames(24); // one step, then after 0.3 s one every 0.03 s (two frames)
+        Release();
+        Assert.Equal(-0.06f, sample.obj.transform.position.x, 4);
+        Click(right);
+        Assert.Equal(-0.05f, sample.obj.transform.position.x, 4);
+
+        gui = Root();
+        AccessCheckboxScript box = El<AccessCheckboxScript>(gui, 40, 40, c => { c.addCollider = true; c.changedMessageName = MessageName.Demo_Checkbox_ShowObjCheckChanged; });
+        TestCheckbox shower = Sample<TestCheckbox>();
+        shower.obj = new GameObject();
+        Renderer r = shower.obj.AddComponent<MeshRenderer>();
+        r.enabled = false;
+        Host.Frame();
+        Click(box);
+        Assert.True(r.enabled);
+        Click(box);
+        Assert.False(r.enabled);
+    }
+
+    [Fact]
+    public void Samples_List()
+    {
+        AccessGUIScript gui = Root();
+        TestList sample = Sample<TestList>();
+        sample.list = List(gui, "0", "1", "2", "3", "4", "5", "6", "7");
+        for (int i = 0; i < 8; i++)
+        {
+            sample.objs[i] = new GameObject();
+            sample.objs[i].AddComponent<BoxCollider>();
+            sample.objs[i].transform.position = new Vector3(-5 + 1.2f * i, -4, 0);
+        }
+        Func<string> big = () => string.Join("", Array.ConvertAll(sample.objs, o => o.transform.localScale.x > 0.35f ? "X" : "."));
+        Host.Frame();
+        Assert.Equal("X.......", big());
+        Click(sample.objs[3].transform);
+        Assert.Equal("...X....", big());
+        Assert.Equal(3, sample.list.sel);
+        Click(sample.list.GetComponentsInChildren<AccessListItemScript>()[1]);
+        Assert.Equal(".X......", big());
+    }
+
+    [Fact]
+    public void Samples_SlidePanels()
+    {
+        AccessGUIScript gui = Root();
+        AccessSlidePanelScript panel = SlidePanel(gui);
+        Sample<TestSlidePanel>().slidePanel = panel;
+        AccessButtonBaseScript[] b = Buttons(gui, MessageName.Demo_SlidePanel_SetPage3, MessageName.Demo_SlidePanel_SwitchPage1);
+        Host.Frame();
+        Click(b[0]);
+        Assert.Equal("Page0@-1 Page1@0 Page2@1 area@-1", Pages());
+        Click(b[1]);
+        Host.Frames(30);
+        Assert.Equal("Page0@-1 Page1@0 Page2@1 area@1", Pages());
+
+        gui = Root();
+        panel = SlidePanel(gui);
+        Sample<TestSlidePanelAddPage>().slidePanel = panel;
+        b = Buttons(gui, MessageName.Demo_SlidePanelAddPage_AddFront, MessageName.Demo_SlidePanelAddPage_AddBack, MessageName.Demo_SlidePanelAddPage_Recreate);
+        Host.Frame();
+        Click(b[0]);
+        Click(b[1]);
+        Click(b[2]);
+        Assert.Equal("AccessLayoutScript(Clone)@-2 Page0@-1 Page1@0 Page2@1 AccessLayoutScript(Clone)@2 area@0", Pages());
+    }
+
+    [Fact]
+    public void Edges_FullHandleAndStrayPresses()
+    {
+        // A list grows to as many rows as it shows: content and panel are equally tall, the handle
+        // fills the track and stays put, also when pressed.
+        AccessGUIScript gui = Root();
+        AccessListScript list = List(gui, "a", "b");
+        Host.Frame();
+        list.AddItem("c");
+        Host.Frame();
+        Assert.Equal(0, Y(handle), 4);
+        Press(handle);
+        Release();
+        Assert.Equal(0, Y(handle), 4);
+        Assert.Equal(0, Y(list.GetComponentInChildren<AccessScrollAreaScript>()), 4);
+
+        // A checkbox pressed but released elsewhere stays as it was.
+        gui = Root();
+        AccessCheckboxScript box = El<AccessCheckboxScript>(gui, 40, 40, c => c.addCollider = true);
+        Host.Frame();
+        Press(box);
+        Host.MouseMove(790, 590);
+        Release();
+        Assert.False(box.isChecked);
     }
 }
