@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using ACCESS.Message;
 using UnityEngine;
 using Xunit;
@@ -13,9 +12,7 @@ public class AccessWidgetTests
     static AccessGUIScript Root()
     {
         Host.Reset();
-        cam = new GameObject().AddComponent<Camera>();
-        typeof(Camera).GetField("orthographic", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cam, true);
-        cam.transform.position = new Vector3(0, 0, -10);
+        cam = Host.MainCamera(new Vector3(0, 0, -10));
         AccessGUIScript gui = new GameObject().AddComponent<AccessGUIScript>();
         gui.guiCamera = cam;
         return gui;

@@ -43,7 +43,7 @@ namespace UnityEngine {
 	}
 
 	public struct Vector4 {
-		public float x, y, z, w;
+		internal float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z + w * w); } }
 		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
