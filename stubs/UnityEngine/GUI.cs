@@ -157,6 +157,17 @@ namespace UnityEngine {
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) {
 			int id = GUIUtility.GetControlID(FocusType.Passive, position);
+			if (Event.current.type == EventType.Repaint) Record("Button", position, content, style, GUIUtility.hotControl == id ? " active" : "");
+			return Clicked(id, position);
+		}
+
+		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) {
+			int id = GUIUtility.GetControlID(FocusType.Passive, position);
+			if (Event.current.type == EventType.Repaint) Record("Toggle", position, content, style, value ? " on" : "");
+			return Clicked(id, position) ? !value : value;
+		}
+
+		static bool Clicked(int id, Rect position) {
 			Event e = Event.current;
 			switch (e.GetTypeForControl(id)) {
 				case EventType.MouseDown:
@@ -171,34 +182,8 @@ namespace UnityEngine {
 					e.Use();
 					if (Inside(position)) { changed = true; return true; }
 					break;
-				case EventType.Repaint:
-					Record("Button", position, content, style, GUIUtility.hotControl == id ? " active" : "");
-					break;
 			}
 			return false;
-		}
-
-		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) {
-			int id = GUIUtility.GetControlID(FocusType.Passive, position);
-			Event e = Event.current;
-			switch (e.GetTypeForControl(id)) {
-				case EventType.MouseDown:
-					if (Inside(position)) { GUIUtility.hotControl = id; e.Use(); }
-					break;
-				case EventType.MouseDrag:
-					if (GUIUtility.hotControl == id) e.Use();
-					break;
-				case EventType.MouseUp:
-					if (GUIUtility.hotControl != id) break;
-					GUIUtility.hotControl = 0;
-					e.Use();
-					if (Inside(position)) { changed = true; return !value; }
-					break;
-				case EventType.Repaint:
-					Record("Toggle", position, content, style, value ? " on" : "");
-					break;
-			}
-			return value;
 		}
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) {
