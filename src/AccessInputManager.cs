@@ -39,10 +39,9 @@ public static class AccessInputManager
 			return;
 		}
 
-		// A frame count lower than the last one means a new run, so nothing is held.
 		for(int b = 0; b < held.Length; b++)
 		{
-			held[b] = (held[b] && frame > lastFrame || Input.GetMouseButtonDown(b)) && !Input.GetMouseButtonUp(b);
+			held[b] = (held[b] || Input.GetMouseButtonDown(b)) && !Input.GetMouseButtonUp(b);
 		}
 		lastFrame = frame;
 	}

@@ -18,8 +18,6 @@ namespace UnityEngine {
 	public static class Host {
 		public static float deltaTime = 0.02f;
 		public static bool isClient;
-		public static int touchCount;
-		public static string composition = "";
 		public static List<string> Log { get; } = new List<string>();
 		public static List<string> Drawn { get; } = new List<string>();
 		public static bool Quit { get; internal set; }
@@ -43,7 +41,7 @@ namespace UnityEngine {
 			Input.Clear();
 			time = realTime = 0; frame = 0;
 			Host.width = width; Host.height = height;
-			isClient = false; Quit = false; touchCount = 0; composition = "";
+			isClient = false; Quit = false;
 			RenderTexture.active = null;
 			Resources.loaded.Clear();
 		}

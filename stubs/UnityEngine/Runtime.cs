@@ -56,8 +56,8 @@ namespace UnityEngine {
 		public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0; }
-		public static int touchCount { get { return Host.touchCount; } }
-		public static string compositionString { get { return Host.composition ?? ""; } }
+		public static int touchCount { get { return 0; } }
+		public static string compositionString { get { return ""; } }
 	}
 
 	public static class Screen {
