@@ -53,7 +53,7 @@ namespace Example
                 {
                     TrackerHost.SetStatus(trackable, words[0] == "found" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
                 }
-                else if (words.Length == 1 && Enum.TryParse(words[0], out key))
+                else if (words.Length == 1 && Enum.IsDefined(typeof(KeyCode), words[0]) && Enum.TryParse(words[0], out key))
                 {
                     Host.Key(key);
                 }

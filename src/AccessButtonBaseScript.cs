@@ -65,6 +65,11 @@ public class AccessButtonBaseScript : AccessLayoutScript
 
 	private void OnRaycast(RaycastHit hit, Transform hitedTransform)
 	{
+		if(usingFsm && !ACCESS.FSM.FSMCore.IsAnyStateActive(fsmStates))
+		{
+			return;
+		}
+
 		if(hitedTransform == _Transform() && !isPressed && AccessInputManager.GetMouseButtonDown(0))
 		{
 			isPressed = true;

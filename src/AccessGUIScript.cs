@@ -46,7 +46,6 @@ public class AccessGUIScript : AccessLayoutScript
 
 	private void Update()
 	{
-		AccessInputManager.Update();
 		Vector3 mousePos = AccessInputManager.mousePosition;
 		Vector3 origin = guiCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, 0));
 		Vector3 direction = guiCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, 1)) - origin;

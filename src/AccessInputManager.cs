@@ -2,14 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Pointer input of the ACCESS GUI: the mouse, which on touch devices the engine drives from the
-/// first touch. The held state is kept from the down and up events; AccessGUIScript feeds it every
-/// frame.
+/// first touch.
 /// </summary>
 public static class AccessInputManager
 {
-	private static bool[] held = new bool[3];
-	private static int lastFrame = -1;
-
 	public static Vector3 mousePosition
 	{
 		get { return Input.mousePosition; }
@@ -27,22 +23,6 @@ public static class AccessInputManager
 
 	public static bool GetMouseButton(int button)
 	{
-		Update();
-		return held[button];
-	}
-
-	internal static void Update()
-	{
-		int frame = Time.renderedFrameCount;
-		if(frame == lastFrame)
-		{
-			return;
-		}
-
-		for(int b = 0; b < held.Length; b++)
-		{
-			held[b] = (held[b] || Input.GetMouseButtonDown(b)) && !Input.GetMouseButtonUp(b);
-		}
-		lastFrame = frame;
+		return Input.GetMouseButton(button);
 	}
 }

@@ -16,6 +16,10 @@ public class AccessStyleScript : AccessLayoutScript
 	public bool isOn;
 
 	private AccessStyleState state;
+	private bool isCulled, isCullDue;
+	private Rect cullRect;
+	private Vector4 cullMargins;
+	private Vector3 laidAt, culledAt;
 
 	public AccessStyleState State
 	{
@@ -38,6 +42,10 @@ public class AccessStyleScript : AccessLayoutScript
 	{
 		base.CreateContent();
 		ShowState();
+		// The layout puts the element at rect; the tree below is built after this, so the cull is
+		// applied again in LateUpdate.
+		laidAt = _Transform().position;
+		isCullDue = isCulled;
 	}
 
 	private void ShowState()
@@ -93,20 +101,37 @@ public class AccessStyleScript : AccessLayoutScript
 	}
 
 	/// <summary>
-	/// Shows the element only while its rect lies inside screenRect grown by margins (left, bottom,
-	/// right, top).
+	/// Shows the element, its renderers and collider, only while its place on screen, moved with its
+	/// parents since the layout, lies inside screenRect grown by margins (left, bottom, right, top).
+	/// Checked again whenever the element moves.
 	/// </summary>
 	public void SetCull(Rect screenRect, Vector4 margins)
 	{
-		Vector3 m = margins;
-		// The top margin is the part of the length that the other three do not hold.
-		float top = (float)System.Math.Sqrt(Mathf.Max(0, margins.magnitude * margins.magnitude - m.x * m.x - m.y * m.y - m.z * m.z));
-		bool isShown = rect.xMin >= screenRect.xMin - m.x && rect.yMin >= screenRect.yMin - m.y
-			&& rect.xMax <= screenRect.xMax + m.z && rect.yMax <= screenRect.yMax + top;
+		cullRect = screenRect;
+		cullMargins = margins;
+		isCulled = true;
+		Cull();
+	}
 
-		if(renderer)
+	private void LateUpdate()
+	{
+		if(isCulled && (isCullDue || _Transform().position != culledAt))
 		{
-			renderer.enabled = isShown;
+			Cull();
+		}
+	}
+
+	private void Cull()
+	{
+		isCullDue = false;
+		culledAt = _Transform().position;
+		Vector3 moved = guiScript.guiCamera.WorldToScreenPoint(culledAt) - guiScript.guiCamera.WorldToScreenPoint(laidAt);
+		bool isShown = rect.xMin + moved.x >= cullRect.xMin - cullMargins.x && rect.yMin + moved.y >= cullRect.yMin - cullMargins.y
+			&& rect.xMax + moved.x <= cullRect.xMax + cullMargins.z && rect.yMax + moved.y <= cullRect.yMax + cullMargins.w;
+
+		foreach(Renderer r in GetComponentsInChildren<Renderer>(true))
+		{
+			r.enabled = isShown;
 		}
 
 		if(_Collider(true))

@@ -278,7 +278,7 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
             }
             else _Transform().localPosition = new Vector3(_Transform().localPosition.x, deltaY, _Transform().localPosition.z);
             
-            float factor = deltaY / limitY;
+            float factor = limitY != 0 ? deltaY / limitY : 1.0f;
             if (factor > 1.0f) factor = 1.0f;
             else if (factor < -1.0f) factor = -1.0f;
             scrollAreaY = (0.5f * (scrollView.scrollArea.pivot.y - factor) * scrollAreaHeight + 0.5f * factor * scrollPanelHeight) * guiScript.ratioScreenToWorld.y;

@@ -275,7 +275,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
         float endTime = Time.realtimeSinceStartup + time;
         while (Time.realtimeSinceStartup < endTime)
         {
-            float resist = maxPixelsPerSecond*scrollingCurve.Evaluate(Time.realtimeSinceStartup - endTime + time)*Time.deltaTime;
+            float resist = maxPixelsPerSecond*scrollingCurve.Evaluate(Time.realtimeSinceStartup - time)*Time.deltaTime;
             if(slidingMode == SlidingMode.vertical)
                 scrollPosition = new Vector2(scrollPosition.x, scrollPosition.y - speed*Time.deltaTime);
             else

@@ -24,11 +24,9 @@ public class XGUITextureWithTexCoords : XGUIContainer
         {
             if (useOnlyGuiRepaint && current.type != EventType.Repaint)
             {
-                // Children are grouped at this rect during non-repaint events so their input
-                // coordinates match the drawn layout.
-                GUI.BeginGroup(positionRect);
+                // Children are grouped at this rect by IterateContainers, as on Repaint, so their
+                // input coordinates match the drawn layout.
                 IterateContainers(current, this);
-                GUI.EndGroup();
                 return;
             }
 

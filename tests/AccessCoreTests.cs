@@ -75,6 +75,13 @@ public class AccessCoreTests
         Manager.MessageCall(this, MessageName.Game_End, 6);
         Assert.Equal("end5", got[got.Count - 1]);
 
+        Manager.AllInOne both = () => got.Add("A");
+        both += () => got.Add("B");
+        Manager.MessageRegister(me, "AcoreBoth", both);
+        got.Clear();
+        Manager.MessageCall(this, "AcoreBoth");
+        Assert.Equal(new[] { "A", "B" }, got);
+
         int presses = 0;
         Manager.AllInOne onPress = () => presses++;
         ACCESS.Event.Register.OnPress(me, onPress);

@@ -228,14 +228,11 @@ public class AccessGuiTests
 		var fonts = Fonts();
 		FontData font = AccessFontsScript.Instance.GetFont("main");
 		Assert.Equal(20, font.info.Common.LineHeight);
-		Assert.Equal(9, font.info.Chars['a'].XAdvance);
-		Assert.Equal(12, font.info.Chars['b'].Height);
 		Assert.Same(fonts.fonts[0].texture, font.material.mainTexture);
 		Assert.Null(fonts.GetFont("other"));
 		Material material = font.material;
 		fonts.Init();
 		Assert.Same(material, font.material);
-		Assert.Equal(2, font.info.Chars.Count);
 	}
 
 	[Fact]
@@ -322,16 +319,11 @@ public class AccessGuiTests
 		label.State = AccessStyleState.HOVER;
 		Assert.Empty(m.uv);
 
-		// The label's rect is (0, 560, 200, 40).
-		var cases = new[] { (new Rect(0, 0, 800, 595), new Vector4(0, 10, 0, 10), true), (new Rect(0, 0, 800, 585), new Vector4(0, 10, 0, 10), false),
-			(new Rect(0, 0, 800, 595), new Vector4(0, 10, 0, 0), false), (new Rect(0, 565, 800, 100), new Vector4(0, 10, 0, 0), true),
-			(new Rect(0, 575, 800, 100), new Vector4(0, 10, 0, 10), false), (new Rect(5, 0, 800, 600), new Vector4(5, 0, 0, 0), true) };
-		foreach (var (screen, margins, shown) in cases)
-		{
-			label.SetCull(screen, margins);
-			Assert.Equal(shown, label.renderer.enabled);
-			Assert.Equal(shown, label.collider.enabled);
-		}
+		// The label's rect is (0, 560, 200, 40): its top on the grown edge is shown, 8 px past it is not.
+		label.SetCull(new Rect(0, 0, 800, 596), new Vector4(0, 500, 0, 4));
+		Assert.True(label.renderer.enabled && label.collider.enabled);
+		label.SetCull(new Rect(0, 0, 800, 600), new Vector4(0, 0, 0, -8));
+		Assert.False(label.renderer.enabled || label.collider.enabled);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ACCESS.FSM;
 using ACCESS.Message;
 using UnityEngine;
 using Xunit;
@@ -185,6 +186,15 @@ public class AccessWidgetTests
         Release();
         Host.Frame();
         Assert.Equal(new[] { "down", "held", "held", "held", "up" }, got);
+
+        // Gated by a state that is off, a click sends nothing, nor does the state turning on.
+        button.usingFsm = true;
+        button.fsmStates = new[] { FSMStates.Orientation_Portrait };
+        FSMCore.SetActive(FSMStates.Orientation_LandscapeLeft, this);
+        Click(button);
+        FSMCore.SetActive(FSMStates.Orientation_Portrait, this);
+        Host.Frame();
+        Assert.Equal(5, got.Count);
     }
 
     [Fact]
@@ -267,10 +277,17 @@ public class AccessWidgetTests
         Assert.Equal(new[] { "changed 1", "set 2" }, got);
         Assert.Equal(new[] { false, false, true }, Array.ConvertAll(list.GetComponentsInChildren<AccessListItemScript>(), r => r.isOn)[0..3]);
 
-        // 6 rows (120 px) in a 60 px panel: the last item brings the area's bottom to the panel's bottom.
+        // 6 rows (120 px) in a 60 px panel: the last item brings the area's bottom to the panel's bottom,
+        // and only the rows then in view are shown and can be pressed.
         Transform area = list.GetComponentInChildren<AccessScrollAreaScript>().transform;
         list.ScrollToItem(5);
         Assert.Equal(30 / 60f, Y(area), 3);
+        Host.Frame();
+        Assert.Equal("000111 000111", string.Concat(Array.ConvertAll(rows, r => r.collider.enabled ? "1" : "0")) + " "
+            + string.Concat(Array.ConvertAll(rows, r => r.GetComponentInChildren<AccessTextScript>().renderer.enabled ? "1" : "0")));
+        Press(rows[5]);
+        Release();
+        Assert.Equal("changed 5", got[^1]);
         list.ScrollToItem(0);
         Assert.Equal(-30 / 60f, Y(area), 3);
     }
@@ -369,8 +386,10 @@ public class AccessWidgetTests
         Host.Frame();
         Click(b[0]);
         Click(b[1]);
+        Assert.Equal(new[] { -2, 2 }, new[] { panel.posXMin, panel.posXMax });
+        string pages = Pages();
         Click(b[2]);
-        Assert.Equal("AccessLayoutScript(Clone)@-2 Page0@-1 Page1@0 Page2@1 AccessLayoutScript(Clone)@2 area@0", Pages());
+        Assert.Equal(pages, Pages());
     }
 
     [Fact]
@@ -384,6 +403,11 @@ public class AccessWidgetTests
         list.AddItem("c");
         Host.Frame();
         Assert.Equal(0, Y(handle), 4);
+        Press(handle);
+        Release();
+        Assert.Equal(0, Y(handle), 4);
+        Assert.Equal(0, Y(list.GetComponentInChildren<AccessScrollAreaScript>()), 4);
+        handle.collider.enabled = false; // the press lands on the track behind the handle
         Press(handle);
         Release();
         Assert.Equal(0, Y(handle), 4);

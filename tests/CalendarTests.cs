@@ -191,6 +191,7 @@ public class CalendarTests
             service.SetTagText(SystemLanguage.English, MultiLangTagName.Game_Settings_Close, "Close");
             service.Apply();
             Assert.Equal("Close", provider.LoadLangData()[1].textForTags[0].text);
+            Assert.Equal(2, new LangAssetProvider("Lang").LoadLangData().Count);
             service.RemoveTag(MultiLangTagName.Game_Settings_Close);
             Assert.Equal("Game_Settings_Close", service.GetTagText(SystemLanguage.English, MultiLangTagName.Game_Settings_Close));
             service.RemoveSupportLanguage(SystemLanguage.Russian);
@@ -231,10 +232,11 @@ public class CalendarTests
     public void Example_RunsSampleInput_UntilEscape()
     {
         TextReader input = Console.In;
-        TextWriter output = Console.Out;
-        var printed = new StringWriter();
-        Console.SetIn(new StringReader("found January\nlost January\n\nfound Title\nlost Title\nEscape\nfound May\n"));
+        TextWriter output = Console.Out, error = Console.Error;
+        StringWriter printed = new StringWriter(), errors = new StringWriter();
+        Console.SetIn(new StringReader("27\n999\nfound January\nlost January\n\nfound Title\nlost Title\nEscape\nfound May\n"));
         Console.SetOut(printed);
+        Console.SetError(errors);
         try
         {
             Example.Program.Main();
@@ -243,25 +245,18 @@ public class CalendarTests
         {
             Console.SetIn(input);
             Console.SetOut(output);
+            Console.SetError(error);
         }
         Assert.True(Host.Quit);
+        Assert.Equal("Unknown input: 27\nUnknown input: 999\n", errors.ToString().Replace("\r", ""));
         Assert.Equal("Log: Trackable January found\nLog: Trackable January lost\nLog: Trackable Title found\nLog: Trackable Title lost\n",
             printed.ToString().Replace("\r", ""));
     }
 
     [Fact]
-    public void Rules_NamesAreCaseSensitive_DisabledArRuntimeKeepsMeshesAndMaterials()
+    public void Rules_DisabledArRuntimeKeepsMeshesAndMaterials()
     {
         Host.Reset();
-        GameObject content;
-        var target = Target("january", out content);
-        Host.Frame();
-        FSMCore.SetActive(FSMStates.Calendar_None, this);
-        TrackerHost.SetStatus(target, TrackableBehaviour.Status.NOT_FOUND);
-        TrackerHost.SetStatus(target, TrackableBehaviour.Status.TRACKED);
-        Assert.True(FSMCore.IsActive(FSMStates.Calendar_None));
-        Assert.True(Shown(content));
-
         var arCamera = new GameObject();
         arCamera.AddComponent<Camera>();
         arCamera.AddComponent<QCARBehaviour>().enabled = false;

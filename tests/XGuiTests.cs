@@ -236,11 +236,15 @@ public class XGuiTests
         Host.Reset();
         var tex = new Texture2D(64, 32, TextureFormat.ARGB32, false) { name = "img" };
         Make<XGUITexture>("", 10, 10, 64, 64, null, c => c.guiContent.image = tex);
-        Make<XGUITextureWithTexCoords>("", 100, 10, 64, 32, null, c => { c.guiContent.image = tex; c.texCoords = new Rect(0, 0, 0.5f, 1); });
-        Make<XGUIMaterial>("", 200, 10, 128, 64, null, c => c.material = new Material("m") { mainTexture = tex });
+        var t = Make<XGUITextureWithTexCoords>("", 100, 10, 64, 32, null, c => { c.guiContent.image = tex; c.texCoords = new Rect(0, 0, 0.5f, 1); });
+        var m = Make<XGUIMaterial>("", 200, 10, 128, 64, null, c => c.material = new Material("m") { mainTexture = tex });
+        int pressed = 0;
+        foreach (var o in new XGUIContainer[] { t, m }) Make<XGUIButton>("", 5, 5, 20, 10, o, c => c.onButtonPressed = () => pressed++);
         Host.Frames(2);
         Drawn("DrawTexture (10,10,64,64) tex=img color=RGBA(1,1,1,1) uv=(0.25,0,0.5,1)", "DrawTexture (100,10,64,32) tex=img color=RGBA(1,1,1,1) uv=(0,0,0.5,1)",
-            "GL.QUADS (200,74) (200,10) (328,10) (328,74) color=RGBA(1,1,1,1)");
+            "Button (105,15,20,10)", "GL.QUADS (200,74) (200,10) (328,10) (328,74) color=RGBA(1,1,1,1)", "Button (205,15,20,10)");
+        Click(110, 20); Click(210, 20);
+        Assert.Equal(2, pressed);
     }
 
     [Fact]
@@ -254,7 +258,8 @@ public class XGuiTests
         Drag(50, 100, 50, 90, 50, 70, 50, 60);
         Assert.Equal(40f, s.scrollPosition.y);
         Host.MouseUp(); Host.Frames(30);
-        Assert.InRange(s.scrollPosition.y, 150, 180);
+        // Released at 10 px a frame, each step 0.8 px shorter to rest: 40 + 10 + 9.2 + ... + 0.4.
+        Assert.InRange(s.scrollPosition.y, 107.5f, 107.7f);
     }
 
     [Fact]

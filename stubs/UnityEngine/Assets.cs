@@ -37,15 +37,7 @@ namespace UnityEngine {
 			return Pixels[Math.Min(Math.Max(y, 0), _height - 1) * _width + Math.Min(Math.Max(x, 0), _width - 1)];
 		}
 		public void ReadPixels(Rect source, int destX, int destY) {
-			var src = RenderTexture.active;
 			Host.Draw("ReadPixels " + source + " into " + _name);
-			if (src == null || src.pixels == null) return;
-			for (int y = 0; y < (int)source.height; y++)
-				for (int x = 0; x < (int)source.width; x++) {
-					int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
-					if (sx >= 0 && sy >= 0 && sx < src._width && sy < src._height && dx >= 0 && dy >= 0 && dx < _width && dy < _height)
-						Pixels[dy * _width + dx] = src.pixels[sy * src._width + sx];
-				}
 		}
 	}
 
@@ -115,8 +107,8 @@ namespace UnityEngine {
 	}
 
 	public struct Keyframe {
-		internal float _time, value, inTangent, outTangent;
-		internal Keyframe(float time, float value) { _time = time; this.value = value; inTangent = outTangent = 0; }
+		internal float _time, value;
+		internal Keyframe(float time, float value) { _time = time; this.value = value; }
 		public float time { get { return _time; } }
 	}
 
@@ -136,7 +128,7 @@ namespace UnityEngine {
 				Keyframe a = _keys[i - 1], b = _keys[i];
 				if (time > b._time) continue;
 				float dt = b._time - a._time, t = dt == 0 ? 1 : (time - a._time) / dt, t2 = t * t, t3 = t2 * t;
-				return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+				return (2 * t3 - 3 * t2 + 1) * a.value + (-2 * t3 + 3 * t2) * b.value;
 			}
 			return _keys[_keys.Length - 1].value;
 		}

@@ -10,14 +10,11 @@ namespace UnityEngine {
 
 	public sealed class GUISkin : ScriptableObject {
 		public Font font = new Font();
-		internal GUIStyle box = S("box"), window = S("window"), scrollView = S("scrollview");
+		internal GUIStyle box = S("box");
 		public GUIStyle button = S("button"), toggle = S("toggle"), label = S("label"), textField = S("textfield"), textArea = S("textarea", true);
 		internal GUIStyle horizontalSlider = S("horizontalslider", false, 0, 12), horizontalSliderThumb = S("horizontalsliderthumb", false, 10, 12);
 		internal GUIStyle verticalSlider = S("verticalslider", false, 12, 0), verticalSliderThumb = S("verticalsliderthumb", false, 12, 10);
 		public GUIStyle horizontalScrollbar = S("horizontalscrollbar", false, 0, 15), verticalScrollbar = S("verticalscrollbar", false, 15, 0);
-		internal GUIStyle horizontalScrollbarThumb = S("horizontalscrollbarthumb", false, 0, 15), horizontalScrollbarLeftButton = S("horizontalscrollbarleftbutton"),
-			horizontalScrollbarRightButton = S("horizontalscrollbarrightbutton"), verticalScrollbarThumb = S("verticalscrollbarthumb", false, 15, 0),
-			verticalScrollbarUpButton = S("verticalscrollbarupbutton"), verticalScrollbarDownButton = S("verticalscrollbardownbutton");
 		readonly GUISettings m_Settings = new GUISettings();
 		public GUISettings settings { get { return m_Settings; } }
 
@@ -26,9 +23,8 @@ namespace UnityEngine {
 		}
 
 		IEnumerable<GUIStyle> Styles() {
-			return new[] { box, button, toggle, label, textField, textArea, window, horizontalSlider, horizontalSliderThumb, verticalSlider,
-				verticalSliderThumb, horizontalScrollbar, horizontalScrollbarThumb, horizontalScrollbarLeftButton, horizontalScrollbarRightButton,
-				verticalScrollbar, verticalScrollbarThumb, verticalScrollbarUpButton, verticalScrollbarDownButton, scrollView };
+			return new[] { box, button, toggle, label, textField, textArea, horizontalSlider, horizontalSliderThumb, verticalSlider,
+				verticalSliderThumb, horizontalScrollbar, verticalScrollbar };
 		}
 
 		public GUIStyle FindStyle(string styleName) {

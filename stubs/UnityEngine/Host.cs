@@ -44,6 +44,7 @@ namespace UnityEngine {
 			isClient = false; Quit = false;
 			RenderTexture.active = null;
 			Resources.loaded.Clear();
+			UnityEditor.AssetDatabase.assets.Clear();
 		}
 
 		public static void Frames(int count) { for (int i = 0; i < count; i++) Frame(); }

@@ -39,11 +39,15 @@ namespace UnityEngine {
 		internal float Length { get { return (float)Math.Sqrt(Dot(this, this)); } }
 		internal Vector3 Normalized { get { float m = Length; return m > 1e-5f ? Mul(this, 1 / m) : new Vector3(); } }
 		internal float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; } }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).Length < 1e-5f; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public override string ToString() { return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
 	}
 
 	public struct Vector4 {
-		internal float x, y, z, w;
+		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z + w * w); } }
 		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }

@@ -57,7 +57,6 @@ namespace UnityEngine {
 		internal bool done, endOfFrame;
 		internal int frame;
 		internal double until;
-		internal Coroutine waitFor;
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name) {
 			var c = new Coroutine { owner = owner, routine = routine, name = name };
@@ -70,23 +69,17 @@ namespace UnityEngine {
 			bool more;
 			try { more = routine.MoveNext(); }
 			catch (Exception e) { Messages.Report(e); more = false; }
-			if (!more) {
-				done = true;
-				foreach (var c in Host.coroutines.ToList()) if (c.waitFor == this && !c.done) c.MoveNext();
-				return;
-			}
+			if (!more) { done = true; return; }
 			object y = routine.Current;
-			frame = Host.frame; endOfFrame = y is WaitForEndOfFrame; waitFor = null;
+			frame = Host.frame; endOfFrame = y is WaitForEndOfFrame;
 			until = y is WaitForSeconds ? Host.time + ((WaitForSeconds)y).seconds : 0;
-			if (y is Coroutine) waitFor = (Coroutine)y;
-			else if (y is IEnumerator) waitFor = Start(owner, (IEnumerator)y, null);
 		}
 
 		internal static void Step(bool endOfFrame) {
 			for (int i = 0; i < Host.coroutines.Count; i++) {
 				var c = Host.coroutines[i];
 				if (c.done || c.owner.destroyed || c.endOfFrame != endOfFrame) continue;
-				if (c.waitFor != null ? c.waitFor.done : (endOfFrame || c.frame < Host.frame) && Host.time >= c.until) c.MoveNext();
+				if ((endOfFrame || c.frame < Host.frame) && Host.time >= c.until) c.MoveNext();
 			}
 		}
 	}

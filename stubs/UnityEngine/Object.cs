@@ -168,7 +168,6 @@ namespace UnityEngine {
 
 	public class Transform : Component, IEnumerable {
 		internal Vector3 _localPosition, _localScale = Vector3.one;
-		internal Quaternion _localRotation = Quaternion.identity;
 		[NonSerialized] internal Transform _parent;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 

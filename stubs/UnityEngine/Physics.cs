@@ -58,14 +58,14 @@ namespace UnityEngine {
 	}
 
 	public sealed class BoxCollider : Collider {
-		internal Vector3 _size = Vector3.one, center;
+		internal Vector3 _size = Vector3.one;
 		public Vector3 size { get { return _size; } set { _size = value; } }
 
 		internal override bool Cast(Ray ray, out RaycastHit hit, float maxDistance) {
 			hit = new RaycastHit();
 			var s = transform.lossyScale;
 			var ext = Vector3.Scale(_size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-			var c = transform.TransformPoint(center);
+			var c = transform.position;
 			Vector3 min = c - Vector3.Mul(ext, 0.5f), max = Vector3.Add(c, Vector3.Mul(ext, 0.5f));
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			int axis = -1;

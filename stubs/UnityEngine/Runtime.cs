@@ -51,7 +51,7 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		internal static bool GetMouseButton(int button) { return held.Contains(button); }
+		public static bool GetMouseButton(int button) { return held.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
@@ -119,8 +119,7 @@ namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, Inherited = true)] public abstract class PropertyAttribute : Attribute { protected PropertyAttribute() { } }
 	public sealed class RangeAttribute : PropertyAttribute {
-		internal float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {

@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 namespace UnityEngine {
 	public class ScriptableObject : Object {
 		public ScriptableObject() { _name = ""; Serial.Fill(this, 0); }
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 	}
 
 	internal static class Serial {

@@ -2,8 +2,7 @@
 namespace UnityEngine {
 	public class TextEditor {
 		public enum DblClickSnapping : byte { WORDS, PARAGRAPHS }
-		internal const KeyCode Backspace = (KeyCode)8, Delete = (KeyCode)127, Up = (KeyCode)273, Down = (KeyCode)274, Right = (KeyCode)275,
-			Left = (KeyCode)276, Home = (KeyCode)278, End = (KeyCode)279;
+		internal const KeyCode Backspace = (KeyCode)8;
 
 		public GUIContent content = new GUIContent();
 		public GUIStyle style = GUIStyle.none;
@@ -65,35 +64,12 @@ namespace UnityEngine {
 
 		public void Insert(char c) { ReplaceSelection(c.ToString()); }
 
-		void Move(int to, bool select) { pos = to; if (!select) selectPos = to; }
-
 		public bool HandleKeyEvent(Event e) {
 			CheckFocus();
-			bool sel = e.shift, hasSel = pos != selectPos;
-			int column = pos - LineStart(pos);
-			switch (e.keyCode) {
-				case Backspace:
-					if (hasSel) ReplaceSelection("");
-					else if (pos > 0) { text = text.Remove(pos - 1, 1); pos = selectPos = pos - 1; }
-					return true;
-				case Delete:
-					if (hasSel) ReplaceSelection("");
-					else if (pos < text.Length) text = text.Remove(pos, 1);
-					return true;
-				case Left: Move(hasSel && !sel ? System.Math.Min(pos, selectPos) : System.Math.Max(0, pos - 1), sel); return true;
-				case Right: Move(hasSel && !sel ? System.Math.Max(pos, selectPos) : System.Math.Min(text.Length, pos + 1), sel); return true;
-				case Home: Move(LineStart(pos), sel); return true;
-				case End: Move(LineEnd(pos), sel); return true;
-				case Up:
-					if (LineStart(pos) == 0) Move(0, sel);
-					else { int s = LineStart(LineStart(pos) - 1); Move(System.Math.Min(s + column, LineEnd(s)), sel); }
-					return true;
-				case Down:
-					if (LineEnd(pos) == text.Length) Move(text.Length, sel);
-					else { int s = LineEnd(pos) + 1; Move(System.Math.Min(s + column, LineEnd(s)), sel); }
-					return true;
-			}
-			return false;
+			if (e.keyCode != Backspace) return false;
+			if (pos != selectPos) ReplaceSelection("");
+			else if (pos > 0) { text = text.Remove(pos - 1, 1); pos = selectPos = pos - 1; }
+			return true;
 		}
 
 		public void DrawCursor(string text) {

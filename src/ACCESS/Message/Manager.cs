@@ -119,13 +119,16 @@ namespace ACCESS.Message
                     continue;
                 }
                 ParameterInfo[] parameters = l.method.Method.GetParameters();
-                if (parameters.Length == 0)
+                if (parameters.Length == 0 || Fits(parameters, args))
                 {
-                    l.method.Method.Invoke(l.method.Target, BindingFlags.DoNotWrapExceptions, null, null, null);
-                }
-                else if (Fits(parameters, args))
-                {
-                    l.method.Method.Invoke(l.method.Target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                    try
+                    {
+                        l.method.DynamicInvoke(parameters.Length == 0 ? null : args);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        throw e.InnerException;
+                    }
                 }
             }
         }

@@ -19,7 +19,8 @@ namespace ACCESS.MultiLanguage {
 		private PrefabLanguageService LoadOrCreateAsset() {
 			asset = (PrefabLanguageService)AssetDatabase.LoadAssetAtPath(assetPath, typeof(PrefabLanguageService));
 			if (asset == null) {
-				asset = new PrefabLanguageService { languages = new List<SupportLanguages>() };
+				asset = ScriptableObject.CreateInstance<PrefabLanguageService>();
+				asset.languages = new List<SupportLanguages>();
 				AssetDatabase.CreateAsset(asset, assetPath);
 			}
 			return asset;

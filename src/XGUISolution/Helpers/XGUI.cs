@@ -908,12 +908,10 @@ public class XGUIMaterial : XGUIContainer {
 		if ((!guiEnabledInHierarchy && current.type != EventType.Repaint) || material == null) {return;}
 		Rect pos = containerSettings.CalculatePosition(owner, this, current);
 		if (owner == null || _isInsideParentContainer) {
-			// GL drawing happens only on Repaint. Other events still reach children, which are run
-			// inside a group at pos.
+			// GL drawing happens only on Repaint. Other events still reach children, which
+			// IterateContainers runs inside a group at pos.
 			if (useOnlyGuiRepaint && current.type != EventType.Repaint) {
-				GUI.BeginGroup(pos);
 				IterateContainers(current, this, true);
-				GUI.EndGroup();
 				return;
 			}
 			if (containerSettings == null || material.mainTexture == null) {return;}
