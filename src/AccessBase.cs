@@ -163,8 +163,12 @@ public sealed class AccessBase : MonoBehaviour
     private  void LateUpdate()
     {
         // isOver is cleared every LateUpdate, so it only stays true during frames where a raycast
-        // hit arrives.
+        // hit arrives; a release anywhere ends the press, so only a press on this object clicks.
         isOver = false;
+        if (Input.GetMouseButtonUp(0))
+        {
+            _pressed = false;
+        }
         if (dragObserver != null)
         {
             dragObserver.Update();

@@ -95,7 +95,7 @@ public class AccessImageScript : AccessLayoutScript
 		type = AccessLayoutType.Image;
 		// The base parse sees the natural image size whenever width or height was zero; a missing
 		// atlas, region or texture leaves it at zero.
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 
 		// Restoring zero keeps the field meaning "size from image", so a later texture change is
 		// picked up again.
@@ -362,10 +362,10 @@ public class AccessImageScript : AccessLayoutScript
 		m.Optimize();
 
 		// Atlas images share the atlas material of the page holding the region, so they are never
-		// copied or destroyed per image.
+		// copied or destroyed per image; one whose atlas is missing gets none.
 		if (useAtlas)
 		{
-			_material = atlas.materials[atlas.textures.IndexOf(texture_)];
+			_material = texture_ != null ? atlas.materials[atlas.textures.IndexOf(texture_)] : null;
 		}
 		else
 		{

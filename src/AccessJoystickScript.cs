@@ -61,7 +61,7 @@ public class AccessJoystickScript : AccessLayoutScript
 	public override void Parse(AccessLayoutScript _parent, bool doParent = true)
 	{
 		type = AccessLayoutType.Joystick;
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 		ParseChildren();
 	}
 
@@ -178,6 +178,7 @@ public class AccessJoystickScript : AccessLayoutScript
 	void OnEnable()
 	{
 		// Drops any drag in progress so re-enabling starts from a centred stick.
+		isDrag = false;
 		isMousePosLast = false;
 		mousePosLast = new Vector3();
 		deltaDrag = new Vector2();

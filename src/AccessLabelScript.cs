@@ -33,7 +33,7 @@ public class AccessLabelScript : AccessStyleScript
 	public override void Parse(AccessLayoutScript _parent, bool doParent = true)
 	{
 		type = AccessLayoutType.Label;
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 		// Parse expects an AccessTextScript child; it is moved under the scroll area or back under
 		// the label.
 		textScript = _Transform().GetComponentInChildren<AccessTextScript>();

@@ -892,6 +892,10 @@ public class AccessLayoutScript : AccessEventHandler
 		MeshFilter mf = gameObject.GetComponent<MeshFilter>();
 		if(mf)
 		{
+			if(mf.sharedMesh)
+			{
+				DestroyImmediate(mf.sharedMesh);
+			}
 			DestroyImmediate(mf);
 		}
 		

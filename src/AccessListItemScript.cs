@@ -78,6 +78,10 @@ public class AccessListItemScript : AccessStyleScript
 				State = isOn ? AccessStyleState.ON_ACTIVE : AccessStyleState.ACTIVE;
 				Manager.MessageCall(this, "ListItem", this);
 			}
+			else if(_Collider(false))
+			{
+				State = isOn ? AccessStyleState.ON_HOVER : AccessStyleState.HOVER;
+			}
 			else
 			{
 				State = isOn ? AccessStyleState.ON_NORMAL : AccessStyleState.NORMAL;
@@ -88,7 +92,7 @@ public class AccessListItemScript : AccessStyleScript
 		}
 		else
 		{
-			State = isOn ? AccessStyleState.ON_HOVER : AccessStyleState.HOVER;
+			State = isOn ? AccessStyleState.ON_NORMAL : AccessStyleState.NORMAL;
 		}
 	}
 
@@ -115,7 +119,7 @@ public class AccessListItemScript : AccessStyleScript
 			if(isOuterCollided)
 			{
 				AccessLayoutScript outerLayout = outerCollHit.collider.GetComponent<AccessLayoutScript>();
-				if(outerLayout == scrollPanel || (combobox != null && (outerLayout == combobox || outerLayout.parent == combobox)))
+				if(outerLayout == scrollPanel || (combobox != null && (outerLayout == combobox || outerLayout != null && outerLayout.parent == combobox)))
 				{
 					if(outerLayout == scrollPanel)
 						isInput = true;

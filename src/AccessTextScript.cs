@@ -56,7 +56,7 @@ public class AccessTextScript : AccessLayoutScript
 			}
 		}
 
-		base.Parse(_parent);
+		base.Parse(_parent, doParent);
 		width = w;
 		height = h;
 		ParseChildren();

@@ -47,7 +47,7 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
         height = Mathf.Min(scrollPanelHeight / scrollAreaHeight, 1.0f) * 100.0f;
 
         type = AccessLayoutType.VScrollbarHandle;
-        base.Parse(_parent);
+        base.Parse(_parent, doParent);
 		
         // Force square size
         if (rect.height < rect.width) {

@@ -16,7 +16,7 @@ public class AccessVScrollbarScript : AccessLayoutScript {
         }
 
         type = AccessLayoutType.VScrollbar;
-        base.Parse(_parent);
+        base.Parse(_parent, doParent);
 
         ParseChildren();
     }

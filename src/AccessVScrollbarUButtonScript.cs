@@ -14,7 +14,7 @@ public class AccessVScrollbarUButtonScript : AccessButtonBaseScript {
         // Lack of checking parent type is intentional
 
         type = AccessLayoutType.VScrollbarUButton;
-        base.Parse(_parent);
+        base.Parse(_parent, doParent);
         
         ParseChildren();
     }

@@ -14,8 +14,8 @@ public class MaskOutBehaviour : MaskOutAbstractBehaviour
         // Materials are swapped only while QCAR is enabled; otherwise the originals stay.
         if (QCARRuntimeUtilities.IsQCAREnabled())
         {
-            // Reading renderer.materials makes per-renderer copies; only the count is used here.
-            int numMaterials = renderer.materials.Length;
+            // Only the count is used, so the shared array is read and no per-renderer copies are made.
+            int numMaterials = renderer.sharedMaterials.Length;
             if (numMaterials == 1)
             {
                 renderer.sharedMaterial = maskMaterial;

@@ -486,6 +486,8 @@ public class XGUIContainer : XGUIObject
         rect.yMin = Mathf.Clamp(rect.y, 0, Screen.height);
         rect.xMax = Mathf.Clamp(rect.xMax, 0, Screen.width);
         rect.yMax = Mathf.Clamp(rect.yMax, 0, Screen.height);
+        // GUI rects count y from the top, the frame read-back from the bottom.
+        rect.y = Screen.height - rect.yMax;
         m_OptimizationTexture.ReadPixels(rect, 0, 0);
         m_OptimizationTexture.Apply();
         _optTextureUpdated = true;

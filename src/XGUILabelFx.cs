@@ -55,8 +55,9 @@ public class XGUILabelFx : XGUILabel
 
     public override void OnDisable()
     {
-        // Puts back the full text and shadow text, so re-enabling the object begins the reveal
-        // from the copies again.
+        // Stops the reveal and puts back the full text and shadow text, so re-enabling the object
+        // begins the reveal from the copies again.
+        StopCoroutine("LabelFx1");
         this.guiContent = new GUIContent(this.originalContent);
         this.shadowSettings.shadowGuiContent = new GUIContent(this.originalShadowContent);
     }

@@ -53,6 +53,12 @@ public class XGUIMotionFx : MonoBehaviour
     public bool fxInProgress;
 
     /// <summary>
+    /// Number of Appearance and Alpha effects now running, so fxInProgress clears only when the
+    /// last one ends.
+    /// </summary>
+    private int runningFx;
+
+    /// <summary>
     /// Original rects and colours per running group, kept so OnDisable can restore them if an
     /// effect is cut short.
     /// </summary>
@@ -116,6 +122,7 @@ public class XGUIMotionFx : MonoBehaviour
     private void OnDisable()
     {
         this.fxInProgress = false;
+        this.runningFx = 0;
 
         #region Appierance
 
@@ -125,8 +132,7 @@ public class XGUIMotionFx : MonoBehaviour
 
             if(cnts != null)
             {
-                // Uses the container index into the saved list; this matches only while every
-                // container was non-null when it was saved, because null ones were skipped.
+                // The saved list holds one entry per container slot, so the container index matches.
                 for(int i = 0, count = cnts.containers.Count; i < count; i++)
                 {
                     XGUIContainer cnt = cnts.containers[i];
@@ -212,15 +218,12 @@ public class XGUIMotionFx : MonoBehaviour
 
     private void StartExecution(TargetContainerSettings cnts)
     {
-        // Shows every container of every group, not only the group being started.
-        foreach(var settings in this.observed)
+        // Shows the containers of the group being started only.
+        foreach(var container in cnts.containers)
         {
-            foreach(var container in settings.containers)
+            if(container)
             {
-                if(container)
-                {
-                    container.gameObject.SetActive(true);
-                }
+                container.gameObject.SetActive(true);
             }
         }
 
@@ -258,6 +261,8 @@ public class XGUIMotionFx : MonoBehaviour
             yield break;
         }
 
+        this.runningFx++;
+
         if(target.waitBeforeAction > 0)
         {
             yield return new WaitForSeconds(target.waitBeforeAction);
@@ -271,9 +276,8 @@ public class XGUIMotionFx : MonoBehaviour
         // multiplier 2 runs for 2 s.
         float timeLenght = target.curve.keys[target.curve.length - 1].time * multiplier;
 
-        // The end is measured in real time, while the curve advances by Time.deltaTime, so time
-        // scale changes move the two apart.
-        var endTime = Time.realtimeSinceStartup + timeLenght;
+        // The end is measured in scaled time, like the curve's Time.deltaTime and WaitForSeconds.
+        var endTime = Time.time + timeLenght;
 
         var count = target.containers.Count;
 
@@ -283,18 +287,23 @@ public class XGUIMotionFx : MonoBehaviour
         {
             var cnt = target.containers[i];
 
-            if(cnt != null)
-            {
-                targetSettings.Add(cnt.containerSettings.position.GetRect());
-            }
+            // An empty slot keeps a placeholder, so the list stays aligned with the container index.
+            targetSettings.Add(cnt != null ? cnt.containerSettings.position.GetRect() : new Rect());
         }
-        // Dictionary.Add throws if this group is already running, for example when PlayFx is
-        // called again before it ends.
-        this.AppieranceData.Add(target, targetSettings);
+        // A group started again before it ends keeps the rects saved by its first run, since the
+        // current ones are already scaled.
+        if(this.AppieranceData.ContainsKey(target))
+        {
+            targetSettings = this.AppieranceData[target];
+        }
+        else
+        {
+            this.AppieranceData.Add(target, targetSettings);
+        }
 
         float currentTime = 0.0f;
 
-        while(Time.realtimeSinceStartup < endTime)
+        while(Time.time < endTime)
         {
             yield return null;
 
@@ -354,8 +363,8 @@ public class XGUIMotionFx : MonoBehaviour
             this.AppieranceData.Remove(target);
         }
 
-        // Cleared when any group ends, even while other groups still run.
-        this.fxInProgress = false;
+        // Cleared only when the last running group ends.
+        this.fxInProgress = --this.runningFx > 0;
     }
 
     private IEnumerator Alpha(TargetContainerSettings target)
@@ -364,6 +373,8 @@ public class XGUIMotionFx : MonoBehaviour
         {
             yield break;
         }
+
+        this.runningFx++;
 
         if(target.waitBeforeAction > 0)
         {
@@ -374,7 +385,7 @@ public class XGUIMotionFx : MonoBehaviour
 
         float timeLenght = target.curve.keys[target.curve.length - 1].time * multiplier;
 
-        var endTime = Time.realtimeSinceStartup + timeLenght;
+        var endTime = Time.time + timeLenght;
 
         var count = target.containers.Count;
 
@@ -384,17 +395,21 @@ public class XGUIMotionFx : MonoBehaviour
         {
             var cnt = target.containers[i];
 
-            if(cnt != null)
-            {
-                targetSettings.Add(cnt.guiColor);
-            }
+            targetSettings.Add(cnt != null ? cnt.guiColor : new Color());
         }
 
-        this.AlphaData.Add(target, targetSettings);
+        if(this.AlphaData.ContainsKey(target))
+        {
+            targetSettings = this.AlphaData[target];
+        }
+        else
+        {
+            this.AlphaData.Add(target, targetSettings);
+        }
 
         float currentTime = 0.0f;
 
-        while(Time.realtimeSinceStartup < endTime)
+        while(Time.time < endTime)
         {
             yield return null;
 
@@ -443,7 +458,7 @@ public class XGUIMotionFx : MonoBehaviour
         // transparent.
         this.AlphaData.Remove(target);
 
-        this.fxInProgress = false;
+        this.fxInProgress = --this.runningFx > 0;
     }
 
     #endregion Chain commands

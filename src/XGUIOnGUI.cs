@@ -57,7 +57,8 @@ public class XGUIOnGUI : XGUIObject {
         }
         private set 
         {
-            if (isShuttingDown) {
+            // A flag left from a play session does not hold once play has stopped.
+            if (isShuttingDown && Application.isPlaying) {
                 return;
             }
             if (_instance != null) {
@@ -70,7 +71,7 @@ public class XGUIOnGUI : XGUIObject {
                     _instance = value;
                     value.isMainOnGUI = true;
                 }
-                else
+                else if (_instance != value)
                 {
                     value.ForceDestoyOnStart();
                 }
@@ -111,8 +112,8 @@ public class XGUIOnGUI : XGUIObject {
 
     private void OnDestroy()
     {
-        // destroy instance
-        _instance = null;
+        // destroy instance, only when it is this one
+        if (_instance == this) _instance = null;
     }
 
     /// <summary>
@@ -151,6 +152,7 @@ public class XGUIOnGUI : XGUIObject {
     {
         // Turning off GUILayout skips the layout pass IMGUI would otherwise run before each event.
         useGUILayout = false;
+        if (destroyOnStart && Application.isPlaying) Destroy(this);
     }
 
     /// <summary>
@@ -194,11 +196,10 @@ public class XGUIOnGUI : XGUIObject {
             {
                 if (settings3D.renderTexture)
                 {
-                    Resources.UnloadAsset(settings3D.renderTexture);
-                    settings3D.renderTexture.width = (int) libraryRect.width;
-                    settings3D.renderTexture.height = (int) libraryRect.height;
                     RenderTexture newRT = new RenderTexture((int)libraryRect.width, (int)libraryRect.height, settings3D.renderTexture.depth, settings3D.renderTexture.format);
-                    Destroy(settings3D.renderTexture);
+                    newRT.hideFlags = HideFlags.DontSaveInEditor;
+                    // Only a texture made here is destroyed; an assigned asset texture is kept.
+                    if (settings3D.renderTexture.hideFlags == HideFlags.DontSaveInEditor) DestroyImmediate(settings3D.renderTexture);
                     settings3D.renderTexture = newRT;
                 }
                 else if (Application.isPlaying)

@@ -36,13 +36,13 @@ public class XGUISetterCopyFrom : XGUISetter
     }
 
     /// <summary>
-    /// Registers this component as the container's copy-settings setter. TargetContainer is
-    /// dereferenced without a check, so it must already be set when this runs.
+    /// Registers this component as the container's copy-settings setter.
     /// </summary>
     public override void OnEnable()
     {
         base.OnEnable();
-        TargetContainer.containerSettings.copySettingsFrom.setter = this;
+        if (TargetContainer)
+            TargetContainer.containerSettings.copySettingsFrom.setter = this;
     }
     [ContextMenu("Init")]
     public override void Init()
@@ -51,7 +51,7 @@ public class XGUISetterCopyFrom : XGUISetter
         {
             XGUIContainer.Settings.CopySettings s = TargetContainer.containerSettings.copySettingsFrom;
 
-            s.copyFrom = copyFrom;
+            copyFrom = s.copyFrom;
             copyInEditorOnly = s.copyInEditorOnly;
             CheckForMouse = s.CheckForMouse;
             PositionX = s.PositionX;

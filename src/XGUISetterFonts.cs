@@ -19,8 +19,11 @@ public class XGUISetterFonts : XGUISetter
     {
 
         base.OnEnable();
-        TargetContainer.fontSettings.setter = this;
-        TargetContainer.fontSettings.changeSettings = true;
+        if (TargetContainer)
+        {
+            TargetContainer.fontSettings.setter = this;
+            TargetContainer.fontSettings.changeSettings = true;
+        }
 
     }
     public override void Init()

@@ -13,13 +13,11 @@ public class XGUISetterPosition : XGUISetter
     public bool widthInPercents;
     public bool heightInPercents;
     public XGUIContainerEnums.LayoutAnchor layoutAnchor;
-    /// <summary>
-    /// TargetContainer is used here without the null check the other methods make.
-    /// </summary>
     public override void OnEnable()
     {
         base.OnEnable();
-        TargetContainer.containerSettings.position.setter = this;
+        if (TargetContainer)
+            TargetContainer.containerSettings.position.setter = this;
 
     }
     /// <summary>
@@ -60,15 +58,15 @@ public class XGUISetterPosition : XGUISetter
         if (!enabled) return;
 
         XGUISolution.Helpers.RectLayouted rl = TargetContainer.containerSettings.position;
-        // SetValue rounds according to the inPercents flag already stored, which is the one from
-        // before the flags are assigned below. Width and height are stored without rounding.
+        // SetValue rounds according to the inPercents flag, so x and y take their new flags
+        // first. Width and height are stored without rounding.
         TargetContainer.containerSettings.SetLayoutAnchor(layoutAnchor);
+        rl.x.inPercents = xInPercents;
+        rl.y.inPercents = yInPercents;
         rl.x.SetValue(x);
         rl.y.SetValue(y);
         rl.width.value = width;
         rl.height.value = height;
-        rl.x.inPercents = xInPercents;
-        rl.y.inPercents = yInPercents;
         rl.width.inPercents = widthInPercents;
         rl.height.inPercents = heightInPercents;
 

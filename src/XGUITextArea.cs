@@ -130,7 +130,7 @@ public class XGUITextArea : XGUILabel {
 
             // _textBefore is only set while a change handler exists and the area is enabled, so a
             // handler attached later waits for the next begin.
-            if (OnTextHasChanged != null && !_textBefore.Equals(Text))
+            if (OnTextHasChanged != null && _textBefore != null && !_textBefore.Equals(Text))
             {
                 OnTextHasChanged();
             }

@@ -116,7 +116,7 @@ public class XGUITextField : XGUILabel
                 else if (OnTextLostFocus != null) OnTextLostFocus();
             }
 
-            if (OnTextHasChanged != null && !_textBefore.Equals(Text))
+            if (OnTextHasChanged != null && _textBefore != null && !_textBefore.Equals(Text))
             {
                 OnTextHasChanged();
             }

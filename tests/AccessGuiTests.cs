@@ -170,6 +170,14 @@ public class AccessGuiTests
 		Host.Frames(2);
 		Assert.True(FSMCore.IsActive(FSMStates.Mouse_Mobile_OnDragDisable));
 		Assert.Equal(new[] { 2, 1, 1, 2 }, Array.ConvertAll(counts, c => c.n));
+
+		// That press ended off the panel: a press elsewhere released over the panel is no click.
+		Host.MouseDown();
+		Host.Frame();
+		Host.MouseMove(50, 550);
+		Host.MouseUp();
+		Host.Frame();
+		Assert.Equal(new[] { 2, 1, 1, 2 }, Array.ConvertAll(counts, c => c.n));
 	}
 
 	[Fact]
@@ -182,7 +190,10 @@ public class AccessGuiTests
 		var tiled = Add<AccessImageScript>(gui, i => { i.material = new Material("img"); i.texture = Tex(64, 32);
 			i.isTiledTexture = true; i.width = 100; });
 		var fromAtlas = Add<AccessImageScript>(gui, i => { i.useAtlas = true; i.atlasName = "ui"; i.regionName = "btn"; });
+		var noAtlas = Add<AccessImageScript>(gui, i => { i.useAtlas = true; i.atlasName = "none"; i.regionName = "btn"; });
 		Host.Frame();
+		Assert.Empty(noAtlas.GetComponent<MeshFilter>().sharedMesh.vertices);
+		Assert.Empty(Host.Log.FindAll(l => l.StartsWith("Error")));
 
 		Vector2 r = gui.ratioScreenToWorld;
 		Mesh m = raw.GetComponent<MeshFilter>().sharedMesh;
@@ -219,6 +230,14 @@ public class AccessGuiTests
 		Assert.Contains("'none'", Assert.ThrowsAny<Exception>(() => atlases.GetAtlas("ui").GetTextureRegion("none")).Message);
 		Assert.Contains("style 'x'", Assert.ThrowsAny<Exception>(() => skin.GetAtlas("skin").GetTextureRegion("x", AccessStyleState.NORMAL)).Message);
 		Assert.Contains("state 'ON_HOVER'", Assert.ThrowsAny<Exception>(() => skin.GetAtlas("skin").GetTextureRegion("label", AccessStyleState.ON_HOVER)).Message);
+
+		// A texture added after the materials were made gets its own material on the next Init.
+		skin.atlases[0].textures.Add(Tex(128, 128));
+		skin.Init();
+		Assert.Same(skin.atlases[0].textures[1], skin.atlases[0].materials[1].mainTexture);
+		atlases.atlases[0].textures.Add(Tex(256, 256));
+		atlases.Init();
+		Assert.Same(atlases.atlases[0].textures[1], atlases.atlases[0].materials[1].mainTexture);
 	}
 
 	[Fact]

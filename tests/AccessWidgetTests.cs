@@ -252,6 +252,11 @@ public class AccessWidgetTests
 
         Click(uButton);
         at(-300, 60);
+
+        content.height = 200; // content exactly fills the panel: the handle fills the track, centred
+        area.GetComponent<AccessScrollAreaScript>().Recreate();
+        Host.Frame();
+        at(0, 0);
     }
 
     [Fact]

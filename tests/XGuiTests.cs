@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using XGUISolution.Helpers;
@@ -83,6 +84,15 @@ public class XGuiTests
         Host.Frames(2);
         Drawn("Box (10,10,200,100) \"A\" style=box color=RGBA(1,1,1,1) disabled", "Box (70,15,50,20) \"C\" style=box color=RGBA(1,1,1,1) disabled",
             "Box (15,15,50,20) \"B\" style=box color=RGBA(1,1,1,1) disabled");
+        // The cache reads the container's strip, counted from the bottom of the frame.
+        a.useOptTexture = true;
+        Host.Frame();
+        Drawn("ReadPixels (x:10.0, y:490.0, width:200.0, height:100.0)");
+        // A placed host stays the instance when a duplicate host is destroyed.
+        var on = PlacedOnGUI();
+        UnityEngine.Object.Destroy(PlacedOnGUI().gameObject);
+        Host.Frames(2);
+        Assert.Same(on, XGUIOnGUI.Instance);
     }
 
     [Fact]
@@ -110,6 +120,10 @@ public class XGuiTests
         Host.Frame();
         Assert.Equal(new Rect(-680, -515, 30, 20), m.containerSettings.position.GetRect());
         Drawn("Box (90,65,30,20) \"M\"");
+        var r = new RectLayouted();
+        r.SetPositionRect(null, new Rect(80, 60, 400, 300));
+        Assert.Equal(new Rect(10, 10, 50, 50), r.GetRect());
+        Assert.True(new ShowColoredEditorGuiAttribute(1, 1, 1, 1, true).guiBackgroundColor);
     }
 
     [Fact]
@@ -139,6 +153,7 @@ public class XGuiTests
         child.transform.parent = target.transform;
         var b = Make<XGUIButtonUnityMessage>("B", 10, 10, 100, 30, null, c => { c.unityMessages = new[] { "Ping" }; c.targetObjects = new[] { target.gameObject }; });
         Make<XGUIButtonUnityMessage>("Up", 10, 50, 100, 30, null, c => { c.unityMessages = new[] { "Ping" }; c.targetObjects = new[] { child }; c.sendMessageUpwards = true; });
+        Make<XGUIButton>("S", 10, 90, 100, 30, null, c => c.drawInsideScrollView = true);
         int pressed = 0;
         b.onButtonPressed += () => pressed++;
         Host.Frames(2);
@@ -147,6 +162,8 @@ public class XGuiTests
         Host.MouseUp(); Host.Frame();
         Assert.Equal(1, pressed);
         Assert.Equal("P", target.got);
+        // A scroll-view button pressed and released outside leaves other buttons free.
+        Drag(20, 100, 300, 300); Host.MouseUp(); Host.Frame();
         Click(20, 60);
         Assert.Equal("PP", target.got);
     }
@@ -156,7 +173,7 @@ public class XGuiTests
     {
         Host.Reset();
         Make<XGUILabel>("Hello", 10, 10, 100, 30, null, c => c.shadowSettings.drawShadow = true);
-        Make<XGUILabelFx>("Typed", 10, 50, 100, 30, null, c => c.labelFxType = XGUILabelFx.LabelFxType.fx1);
+        var fx = Make<XGUILabelFx>("Typed", 10, 50, 100, 30, null, c => c.labelFxType = XGUILabelFx.LabelFxType.fx1);
         var seen = new List<string>();
         for (int i = 0; i < 40; i++)
         {
@@ -165,6 +182,9 @@ public class XGuiTests
         }
         Drawn("Label (12,12,98,28) \"Hello\" style=box color=RGBA(0,0,0,1)", "Label (10,10,100,30) \"Hello\" style=box color=RGBA(1,1,1,1)");
         Assert.Equal(new[] { "T", "Ty", "Typ", "Type", "Typed" }, seen.Distinct());
+        // Disabled mid-reveal, the label keeps its full text.
+        fx.enabled = false; fx.enabled = true; Host.Frames(3); fx.enabled = false; Host.Frames(30);
+        Assert.Equal("Typed", fx.Text);
     }
 
     [Fact]
@@ -193,9 +213,20 @@ public class XGuiTests
         Assert.Equal(12, inf.fieldValue);
         Click(105, 180); Host.Type("\b\b\b\b1.5"); Host.Frames(2);
         Assert.Equal(1.5f, ff.fieldValue);
+        ff.SetFieldValue(-2.5f); Host.Frames(2);
+        Assert.Equal(-2.5f, ff.fieldValue);
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { ff.SetFieldValue(2.5f); Host.Frames(2); } finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(2.5f, ff.fieldValue);
         tf.SetFocusOnThis(); Host.Frame(); Host.Type("c"); Host.Frame();
         Assert.Equal("abc", tf.Text);
         Assert.Equal("FCCRTLFC", got);
+        // Fields disabled before their first begin still draw, with a change handler set.
+        Make<XGUITextField>("", 10, 210, 100, 30, null, c => { c.guiEnabled = false; c.OnTextHasChanged = () => got += "C"; });
+        Make<XGUITextArea>("", 10, 250, 100, 30, null, c => { c.guiEnabled = false; c.OnTextHasChanged = () => got += "C"; });
+        Host.Frame();
+        Assert.Empty(Host.Log.FindAll(l => l.StartsWith("Error")));
     }
 
     [Fact]
@@ -290,12 +321,21 @@ public class XGuiTests
         Host.Frame();
         Assert.Empty(Host.Drawn);
         Host.Frames(25);
-        Drawn("Box (10,10,50,20) \"A\"", "Box (10,100,100,40) \"B\" style=box color=RGBA(1,1,1,1)");
+        Drawn("Box (10,10,50,20) \"A\"");
+        Assert.DoesNotContain(Host.Drawn, l => l.Contains("\"B\""));
         go.SendMessage("PlayFx", SendMessageOptions.DontRequireReceiver);
         Host.Frames(25);
         Drawn("Box (10,10,100,40) \"A\"", "Box (10,100,100,40) \"B\" style=box color=RGBA(1,1,1,0.");
         Host.Frames(30);
         Drawn("Box (10,100,100,40) \"B\" style=box color=RGBA(1,1,1,1)");
+        // Empty slots before the containers: both effects still reach them, and a disable mid-effect restores them.
+        foreach (var t in go.GetComponent<XGUIMotionFx>().observed) t.containers.Insert(0, null);
+        go.SetActive(false); go.SetActive(true);
+        go.SendMessage("PlayFx", SendMessageOptions.DontRequireReceiver);
+        Host.Frames(26);
+        Drawn("Box (10,10,50,20) \"A\"", "Box (10,100,100,40) \"B\" style=box color=RGBA(1,1,1,0.");
+        go.SetActive(false); Host.Frame();
+        Drawn("Box (10,10,100,40) \"A\"", "Box (10,100,100,40) \"B\" style=box color=RGBA(1,1,1,1)");
     }
 
     [Fact]
@@ -326,6 +366,10 @@ public class XGuiTests
         copy.copyFrom = a; copy.copyInEditorOnly = false; copy.PositionX = false;
         Host.Frames(2);
         Drawn("Box (20,30,400,40) \"A\" style=box size=20", "Box (0,30,400,40) \"B\" style=box color");
+        // Init fills the setter from the container's copy source.
+        var c2 = Make<XGUIContainer>("C", 0, 0, 10, 10, null, c => c.containerSettings.copySettingsFrom.copyFrom = a).gameObject.AddComponent<XGUISetterCopyFrom>();
+        c2.Init();
+        Assert.Same(a, c2.copyFrom);
     }
 
     [Fact]
@@ -343,6 +387,9 @@ public class XGuiTests
         screen.xGuiOnGuiController = on;
         screen.materialWithRenderTexture = new Material("screen");
         go.SetActive(true);
+        var bare = new GameObject();
+        bare.AddComponent<BoxCollider>();
+        bare.AddComponent<XGUI3DScreen>().materialWithRenderTexture = new Material("bare");
         Host.MouseMove(500, 375);
         Host.Frames(2);
         Drawn("GL.Clear color=RGBA(0,0,0,0) target=RenderTexture", "Box (10,10,100,40) \"A\" style=box color=RGBA(1,1,1,1) target=RenderTexture");
@@ -350,6 +397,13 @@ public class XGuiTests
         Assert.Same(on.settings3D.renderTexture, screen.materialWithRenderTexture.mainTexture);
         Assert.Equal(0.92f, on.GetComponent<Probe>().uv.x, 2);
         Assert.Equal(0.08f, on.GetComponent<Probe>().uv.y, 2);
+        Assert.Empty(Host.Log);
+        // An assigned texture of another size is replaced, not resized or destroyed.
+        var mine = new RenderTexture(64, 64, 24, RenderTextureFormat.Default);
+        on.settings3D.renderTexture = mine;
+        Host.Frame();
+        Assert.True(mine && mine.width == 64);
+        Assert.Equal(400, on.settings3D.renderTexture.width);
     }
 
     [Fact]

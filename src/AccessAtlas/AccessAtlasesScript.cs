@@ -133,9 +133,9 @@ namespace AccessAtlas {
                 }
             }
             if (materials == null) materials = new List<Material>();
-            // Materials are matched to textures by index; null slots are refilled below, but the
-            // list must have at least as many entries as textures.
-            if (materials.Count == 0) for (int i = 0; i < textures.Count; ++i) materials.Add(new Material(atlasMaterial));
+            // Materials are matched to textures by index; missing entries are added here and null
+            // slots are refilled below.
+            for (int i = materials.Count; i < textures.Count; ++i) materials.Add(new Material(atlasMaterial));
             for (int i = 0; i < textures.Count; ++i) {
                 Texture2D texture = textures[i];
                 if (materials[i] == null) materials[i] = new Material(atlasMaterial);

@@ -164,7 +164,7 @@ namespace AccessGUIAtlas {
             if (materials == null) materials = new List<Material>();
             // Materials line up with textures by index and are hidden and not saved with the
             // scene.
-            if (materials.Count == 0) for (int i = 0; i < textures.Count; ++i) materials.Add(new Material(atlasMaterial));
+            for (int i = materials.Count; i < textures.Count; ++i) materials.Add(new Material(atlasMaterial));
             for (int i = 0; i < textures.Count; ++i) {
                 Texture2D texture = textures[i];
                 if (materials[i] == null) materials[i] = new Material(atlasMaterial);

@@ -161,22 +161,22 @@ namespace XGUISolution.Helpers
             }
 
             if(x.inPercents)
-                this.x.value = (rect.xMin / ownerRect.width) * 0.01f;
+                this.x.value = (rect.xMin / ownerRect.width) * 100f;
             else
                 this.x.value = rect.xMin;
 
             if (y.inPercents)
-                this.y.value = (rect.yMin / ownerRect.height) * 0.01f;
+                this.y.value = (rect.yMin / ownerRect.height) * 100f;
             else
                 this.y.value =rect.yMin;
 
             if (width.inPercents)
-                this.width.value = (rect.width / ownerRect.width) * 0.01f;
+                this.width.value = (rect.width / ownerRect.width) * 100f;
             else
                 this.width.value = rect.width;
 
             if (height.inPercents)
-                this.height.value = (rect.height / ownerRect.height) * 0.01f;
+                this.height.value = (rect.height / ownerRect.height) * 100f;
             else
                 this.height.value = rect.height;
 

@@ -38,6 +38,7 @@ public sealed class ShowColoredEditorGuiAttribute : PropertyAttribute
     public ShowColoredEditorGuiAttribute(float r, float g, float b, float a, bool guiBackgroundColor = false)
     {
         this.backgroundColor = new Color(r, g, b, a);
+        this.guiBackgroundColor = guiBackgroundColor;
     }
 }
 

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Object = UnityEngine.Object;
@@ -102,7 +103,7 @@ public class XGUI3DScreen : MonoBehaviour {
 	void Update() {
 		// This runs every frame, edit mode included, so a replaced render texture reaches the
 		// material without any further setup.
-		if (materialWithRenderTexture.mainTexture != xGuiOnGuiController.settings3D.renderTexture) {
+		if (xGuiOnGuiController && materialWithRenderTexture.mainTexture != xGuiOnGuiController.settings3D.renderTexture) {
 			materialWithRenderTexture.mainTexture = xGuiOnGuiController.settings3D.renderTexture;
 		}
 
@@ -359,7 +360,7 @@ public class XGUIButton : XGUIContainer {
 					overStyle = new GUIStyle(style ?? GUI.skin.button);
 				}
 
-				overStyle.normal.background = overStyle.active.background ?? overStyle.active.background;
+				overStyle.normal.background = overStyle.hover.background ?? overStyle.active.background;
 				GUI.Box(pos, guiContent, overStyle);
 			} else if (drawInsideScrollView) {
 				GUI.Box(pos, guiContent, style ?? GUI.skin.button);
@@ -407,6 +408,10 @@ public class XGUIButton : XGUIContainer {
 					}
 					GUIUtility.hotControl = 0;
 					current.Use();
+				} else {
+					// Released outside: the press ends without a callback.
+					_buttonPressed = false;
+					GUIUtility.hotControl = 0;
 				}
 			}
 			break;
@@ -545,7 +550,7 @@ public class XGUIFloatField : XGUITextField {
 		if (guiContent != null) {
 			// The format string is "f" plus the digit count. With maxDigitsAfterDot = 2, 3.14159
 			// shows as "3.14"; with 0 it shows as "3".
-			guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot);
+			guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot, CultureInfo.InvariantCulture);
 			shadowSettings.shadowGuiContent.text = guiContent.text;
 		}
 		base.OnEnable();
@@ -559,7 +564,7 @@ public class XGUIFloatField : XGUITextField {
 		fieldValue = value;
 		// The default ToString is used here, not the "f" format. The next Repaint reparses the
 		// text.
-		guiContent.text = value.ToString();
+		guiContent.text = value.ToString(CultureInfo.InvariantCulture);
 	}
 	
 	/// <summary>
@@ -576,15 +581,15 @@ public class XGUIFloatField : XGUITextField {
 		
 		if (current.type == EventType.Repaint) {
 			if (guiContent.text != string.Empty) {
-				// Every character except digits and dots is stripped, so "1,5a" becomes "15". Text
-				// with two dots survives this step but fails TryParse, and then falls back to the
-				// last good fieldValue.
-				guiContent.text = Regex.Replace(guiContent.text, @"[^0-9.]", string.Empty);
+				// Every character except digits, dots and minus signs is stripped, so "1,5a" becomes
+				// "15". Text with two dots survives this step but fails TryParse, and then falls back
+				// to the last good fieldValue.
+				guiContent.text = Regex.Replace(guiContent.text, @"[^0-9.-]", string.Empty);
 				float ff;
-				if (float.TryParse(guiContent.text, out ff)) {
+				if (float.TryParse(guiContent.text, NumberStyles.Float, CultureInfo.InvariantCulture, out ff)) {
 					fieldValue = ff;
 				} else {
-					guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot);
+					guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot, CultureInfo.InvariantCulture);
 				}
 			}
 			if (shadowSettings.drawShadow) {
@@ -592,8 +597,8 @@ public class XGUIFloatField : XGUITextField {
 				// fieldValue, so the field never stays blank.
 				if (shadowSettings.shadowGuiContent.text != guiContent.text || guiContent.text == string.Empty) {
 					float ff;
-					if (! float.TryParse(guiContent.text, out ff)) {
-						guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot);
+					if (! float.TryParse(guiContent.text, NumberStyles.Float, CultureInfo.InvariantCulture, out ff)) {
+						guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot, CultureInfo.InvariantCulture);
 						shadowSettings.shadowGuiContent.text = guiContent.text;
 					} else {
 						fieldValue = ff;
