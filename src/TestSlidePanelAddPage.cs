@@ -14,7 +14,7 @@ public class TestSlidePanelAddPage : MonoBehaviour
 	
 	private void OnAddPageFront(AccessButtonBaseScript button)
 	{
-		// The new page goes one position past the current maximum, and the one at line 326 goes
+		// The new page goes one position past the current maximum, and the one in OnAddPageBack goes
 		// one before the minimum, so repeated presses keep growing the range outward without
 		// collisions.
 		slidePanel.AddPage(slidePanel.posXMax + 1);
