@@ -194,8 +194,8 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
     /// </summary>
     void OnDown(float deltaY) {
         float newY = scrollAreaTransform.position.y + deltaY;
-        float diffX = newY - 0.5f * (1.0f + scrollView.scrollArea.pivot.y) * scrollAreaHeightW - (scrollPanelTransform.position.y - 0.5f * scrollPanelHeightW);
-        if (diffX > 0) newY -= diffX;
+        float diffY = newY - 0.5f * (1.0f + scrollView.scrollArea.pivot.y) * scrollAreaHeightW - (scrollPanelTransform.position.y - 0.5f * scrollPanelHeightW);
+        if (diffY > 0) newY -= diffY;
         
         scrollAreaTransform.position = new Vector3(scrollAreaTransform.position.x, newY, scrollAreaTransform.position.z);
     }
@@ -205,8 +205,8 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
     /// </summary>
     void OnUp(float deltaY) {
         float newY = scrollAreaTransform.position.y - deltaY;
-        float diffX = newY + 0.5f * (1.0f - scrollView.scrollArea.pivot.y) * scrollAreaHeightW - (scrollPanelTransform.position.y + 0.5f * scrollPanelHeightW);
-        if (diffX < 0) newY -= diffX;
+        float diffY = newY + 0.5f * (1.0f - scrollView.scrollArea.pivot.y) * scrollAreaHeightW - (scrollPanelTransform.position.y + 0.5f * scrollPanelHeightW);
+        if (diffY < 0) newY -= diffY;
 
         scrollAreaTransform.position = new Vector3(scrollAreaTransform.position.x, newY, scrollAreaTransform.position.z);
     }
