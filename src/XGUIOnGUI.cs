@@ -188,15 +188,15 @@ public class XGUIOnGUI : XGUIObject {
 		// Draw to render texture if enabled
         if (settings3D.renderToTexture && Event.current.type == EventType.Repaint)
         {
-            var libraryRect = GetRenderTextureScreenRect();
+            var textureRect = GetRenderTextureScreenRect();
             // The texture is rebuilt whenever its size no longer matches the computed screen rect,
             // keeping one texel per GUI pixel.
-            if (settings3D.renderTexture == null || settings3D.renderTexture.width != (int) libraryRect.width ||
-                settings3D.renderTexture.height != (int) libraryRect.height)
+            if (settings3D.renderTexture == null || settings3D.renderTexture.width != (int) textureRect.width ||
+                settings3D.renderTexture.height != (int) textureRect.height)
             {
                 if (settings3D.renderTexture)
                 {
-                    RenderTexture newRT = new RenderTexture((int)libraryRect.width, (int)libraryRect.height, settings3D.renderTexture.depth, settings3D.renderTexture.format);
+                    RenderTexture newRT = new RenderTexture((int)textureRect.width, (int)textureRect.height, settings3D.renderTexture.depth, settings3D.renderTexture.format);
                     newRT.hideFlags = HideFlags.DontSaveInEditor;
                     // Only a texture made here is destroyed; an assigned asset texture is kept.
                     if (settings3D.renderTexture.hideFlags == HideFlags.DontSaveInEditor) DestroyImmediate(settings3D.renderTexture);
@@ -206,7 +206,7 @@ public class XGUIOnGUI : XGUIObject {
                 {
                     // Outside play mode no texture is created, so editor drawing goes straight to
                     // the screen.
-                    settings3D.renderTexture = new RenderTexture((int)libraryRect.width, (int)libraryRect.height, 16, RenderTextureFormat.Default);
+                    settings3D.renderTexture = new RenderTexture((int)textureRect.width, (int)textureRect.height, 16, RenderTextureFormat.Default);
                     settings3D.renderTexture.hideFlags = HideFlags.DontSaveInEditor;
                 }
             }
@@ -318,11 +318,11 @@ public class XGUIOnGUI : XGUIObject {
             {
                 continue;
             }
-            var rregionPosition = cnt.containerSettings.CalculatePosition(null, cnt, current);
+            var positionRect = cnt.containerSettings.CalculatePosition(null, cnt, current);
 
             // RotateBegin and RotateEnd must stay paired on every path past this point, so the GUI
             // matrix is restored for the next container.
-            cnt.containerSettings.rotationSettings.RotateBegin(cnt, rregionPosition);
+            cnt.containerSettings.rotationSettings.RotateBegin(cnt, positionRect);
 
             if (cnt._isInsideParentContainer)
             {

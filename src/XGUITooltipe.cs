@@ -174,11 +174,11 @@ public class XGUITooltipe : XGUILabel
             // Size is forced to absolute pixels, because the measured text width is a pixel value.
             position.width.inPercents = position.height.inPercents = false;
             GUIStyle style = GetStyle();
-            float tro1, tro2;
+            float minWidth, maxWidth;
             // Only the max width is used, so the label is sized to fit the text on one line where
             // the style allows it.
-            style.CalcMinMaxWidth(guiContent, out tro1, out tro2);
-            position.width.value = tro2;
+            style.CalcMinMaxWidth(guiContent, out minWidth, out maxWidth);
+            position.width.value = maxWidth;
             position.height.value = style.CalcHeight(guiContent, position.width.value);
         }
 

@@ -461,11 +461,11 @@ public class XGUIButtonUnityMessage : XGUIButton {
 	/// Sends the messages.
 	/// </summary>
 	private void SendMessages() {
-		int tca = targetObjects != null ? targetObjects.Length : 0;
+		int targetCount = targetObjects != null ? targetObjects.Length : 0;
 		// Messages form the outer loop: the first message goes to every target, then the second,
 		// and so on. Null targets are skipped, and null or empty arrays send nothing.
-		for (int mca = unityMessages != null ? unityMessages.Length : 0, i = 0; i < mca; i ++) {
-			for (int j = 0; j < tca; j ++) {
+		for (int messageCount = unityMessages != null ? unityMessages.Length : 0, i = 0; i < messageCount; i ++) {
+			for (int j = 0; j < targetCount; j ++) {
 				if (sendMessageUpwards && targetObjects[j] != null) {
 					targetObjects[j].SendMessageUpwards(unityMessages[i], sendMessageOptions);
 				} else if (targetObjects[j] != null) {
