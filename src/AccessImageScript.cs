@@ -222,8 +222,8 @@ public class AccessImageScript : AccessLayoutScript
 			{
 				// One more edge than tiles: a 300 px rect over 128 px tiles gives ceil(2.34)+1 = 4
 				// edges, so 3 columns with a partial last one.
-				int wC = (int)Mathf.Ceil((float)rect.width / (float)widthRaw) + 1;
-				int hC = (int)Mathf.Ceil((float)rect.height / (float)heightRaw) + 1;
+				int wC = (int)Mathf.Ceil(rect.width / widthRaw) + 1;
+				int hC = (int)Mathf.Ceil(rect.height / heightRaw) + 1;
 
 				float[] x = new float[wC];
 				for (int i = 0; i < wC - 1; i++)

@@ -72,7 +72,7 @@ public class AccessLabelScript : AccessStyleScript
 		// Scroll buttons step by one font line height, converted from screen to world units.
 		if (scrollViewScript != null && textScript.Font != null)
 		{
-			scrollViewScript.deltaScrollButtons = new Vector2((float)textScript.Font.info.Common.LineHeight * guiScript.ratioScreenToWorld.x, (float)textScript.Font.info.Common.LineHeight * guiScript.ratioScreenToWorld.y);
+			scrollViewScript.deltaScrollButtons = new Vector2(textScript.Font.info.Common.LineHeight * guiScript.ratioScreenToWorld.x, textScript.Font.info.Common.LineHeight * guiScript.ratioScreenToWorld.y);
 		}
 	}
 }

@@ -174,7 +174,7 @@ public class AccessListScript : AccessStyleScript
 
         Vector2 pos = new Vector2();
         // Position 1 is the top of the list: index 0 maps to 1, and the last index to 0.
-        pos.y = 1 - (float)index / (float)Mathf.Max(items.Count - 1, 1);
+        pos.y = 1 - (float)index / Mathf.Max(items.Count - 1, 1);
         scrollPanel.ScrollToPos(pos);
     }
 }

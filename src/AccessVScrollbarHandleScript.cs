@@ -125,7 +125,7 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
         // Records where inside the handle the press landed, so dragging keeps that grab offset
         // rather than snapping the handle centre to the cursor.
         if (isInput && AccessInputManager.GetMouseButtonDown(0)) {
-            Vector2 mouseWorld = (Vector2)guiScript.guiCamera.ScreenToWorldPoint(new Vector3((float)AccessInputManager.mousePosition.x, AccessInputManager.mousePosition.y, _Transform().position.z));
+            Vector2 mouseWorld = guiScript.guiCamera.ScreenToWorldPoint(new Vector3(AccessInputManager.mousePosition.x, AccessInputManager.mousePosition.y, _Transform().position.z));
             mouseLocal = _Transform().InverseTransformPoint(mouseWorld);
             isDrag = true;
         }
@@ -134,7 +134,7 @@ public class AccessVScrollbarHandleScript : AccessStyleScript {
             isDrag = false;
         }
         if (isDrag && AccessInputManager.GetMouseButton(0)) {
-            Vector2 mouseWorld = (Vector2)guiScript.guiCamera.ScreenToWorldPoint(new Vector3(AccessInputManager.mousePosition.x, AccessInputManager.mousePosition.y, _Transform().position.z));
+            Vector2 mouseWorld = guiScript.guiCamera.ScreenToWorldPoint(new Vector3(AccessInputManager.mousePosition.x, AccessInputManager.mousePosition.y, _Transform().position.z));
             // The cursor goes into the track's space, so deltaY is the handle centre's wanted
             // position minus the grab offset.
             Vector2 mouseNow = _Transform().parent.InverseTransformPoint(mouseWorld);
