@@ -860,7 +860,7 @@ public class XGUIContainer : XGUIObject
             if (owner != null)
             {
                 var ownerRect = owner.containerSettings.GetScreenRect();
-                pointOffset = new Vector2((float)ownerRect.xMin, (float)ownerRect.yMin);
+                pointOffset = new Vector2(ownerRect.xMin, ownerRect.yMin);
             }
             // Angles above 360 wrap into 0..360. Every other angle, including 360 itself, goes
             // through % -360. C# remainder keeps the sign of the dividend, so 370 becomes 10, and
@@ -887,17 +887,17 @@ public class XGUIContainer : XGUIObject
                                                                 mirror == XGUIContainerEnums.RotationMirrorSetting.MirrorLeftRight ? 180 : 0, 
                                                                 rotationAngle), 
                                                         Vector3.one)
-                        * Matrix4x4.TRS((Vector3)(-newPivotPoint), Quaternion.identity, Vector3.one);
+                        * Matrix4x4.TRS(-newPivotPoint, Quaternion.identity, Vector3.one);
             _lastMatrix = GUI.matrix;
         }
 
         public static Vector3 GetPosition(Matrix4x4 matrix)
         {
-            return (Vector3)matrix.GetColumn(3);
+            return matrix.GetColumn(3);
         }
         public static Quaternion GetRotation(Matrix4x4 matrix)
         {
-            return Quaternion.LookRotation((Vector3)matrix.GetColumn(2), (Vector3)matrix.GetColumn(1));
+            return Quaternion.LookRotation(matrix.GetColumn(2), matrix.GetColumn(1));
         }
         public static Vector3 GetScale(Matrix4x4 matrix)
         {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Object = UnityEngine.Object;
 
 
 #region XGUI enums class
@@ -971,9 +970,8 @@ public class XGUIObject : MonoBehaviour {
 	/// </summary>
 	/// <param name="cnt">Cnt.</param>
 	public void AddContainer(XGUIContainer cnt) {
-		// The casts force a reference comparison, so an object never lists itself as its own
-		// container.
-		if ((Object)cnt == (Object)this) {return;}
+		// An object never lists itself as its own container.
+		if (cnt == this) {return;}
 		if (!containers.Contains(cnt)) {
 			containers.Add(cnt);
 			// Clear empty objects
