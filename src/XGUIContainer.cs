@@ -1120,7 +1120,7 @@ public class XGUIContainer : XGUIObject
             var set = absolutePosition;
             // Anchors whose enum value is below 2 are written straight through. Every other anchor
             // is converted to unanchored pixels first, then offset back to the original anchor.
-            if ((int)layoutAnchor < 2)
+            if (layoutAnchor < XGUIContainerEnums.LayoutAnchor.UpperCenter)
             {
                 SetPositionField(set.x, XGUIContainer.Settings.PositionField.x);
                 SetPositionField(set.y, XGUIContainer.Settings.PositionField.y);
