@@ -49,9 +49,7 @@ public static class XGUIGlobal
         // The hint hashes the same for every call, so handles are told apart by call order alone.
         var id = GUIUtility.GetControlID("Slider1D".GetHashCode(), FocusType.Keyboard);
 
-        var posAsVector2 = new Vector2(pos.x, pos.y);
-
-        var dragDotContainer = new Rect(posAsVector2.x - dragDot.fixedWidth * 0.5f, posAsVector2.y - dragDot.fixedHeight * 0.5f, dragDot.fixedWidth, dragDot.fixedHeight);
+        var dragDotContainer = new Rect(pos.x - dragDot.fixedWidth * 0.5f, pos.y - dragDot.fixedHeight * 0.5f, dragDot.fixedWidth, dragDot.fixedHeight);
 
         if(renderHandle)
         {

@@ -45,13 +45,12 @@ public class XGUIPasswordField : XGUITextField
         }
 
         SetFocusName();
-        var txtTemp = shadowSettings.shadowGuiContent; // REFERENCE
 
         // The shadow content shares the typed value so the shadow copy stays in step with the
         // field.
         var txt = XGUI.PasswordField(positionRect, guiContent.text, _mask, maxPasswordLenght, ((gUIStyle != null) ? gUIStyle : GUI.skin.textField), ref IsFocus);
         guiContent.text = txt;
-        txtTemp.text = txt;
+        shadowSettings.shadowGuiContent.text = txt;
         GetIsFocused(positionRect, current);
 
         IterateContainers(current, this);

@@ -152,11 +152,10 @@ public class XGUIScrollViewMobile : XGUIScrollView
     {
         // A child is visible when its last rect overlaps the visible window, which starts at the
         // scroll position and is as large as the container.
-        var result = new Rect(scrollPosition.x, scrollPosition.y,
+        return new Rect(scrollPosition.x, scrollPosition.y,
             containerSettings.GetLastCalculatedPosition().width,
             containerSettings.GetLastCalculatedPosition().height)
                 .Overlaps(child.containerSettings.GetLastCalculatedPosition(), true);
-        return result;
     }
 
     bool OnDrag = false;

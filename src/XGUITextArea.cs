@@ -88,17 +88,15 @@ public class XGUITextArea : XGUILabel {
             string txt;
             if (maxLenght > 0)
             {
-                var txtTemp = shadowSettings.shadowGuiContent; // REFERENCE
                 txt = GUI.TextArea(positionRect, guiContent.text, maxLenght, ((gUIStyle != null) ? gUIStyle : GUI.skin.textArea));
                 guiContent.text = txt;
-                txtTemp.text = txt;
+                shadowSettings.shadowGuiContent.text = txt;
             }
             else
             {
-                var txtTemp = shadowSettings.shadowGuiContent; // REFERENCE
                 txt = GUI.TextArea(positionRect, guiContent.text, ((gUIStyle != null) ? gUIStyle : GUI.skin.textArea));
                 guiContent.text = txt;
-                txtTemp.text = txt;
+                shadowSettings.shadowGuiContent.text = txt;
             }
 
 
