@@ -280,17 +280,15 @@ public class AccessImageScript : AccessLayoutScript
 						vertices[(i * (hC - 1) + j) * 4 + 2] = new Vector3(x[i + 1], y[j + 1]);
 						vertices[(i * (hC - 1) + j) * 4 + 3] = new Vector3(x[i + 1], y[j]);
 
-						float uu0 = u0;
-						float vv0 = v0;
 						// Only the final column and row use the shortened UV end; the others use
 						// the full region.
 						float uu3 = (i < wC - 2) ? u3 : u3_;
 						float vv3 = (j < hC - 2) ? v3 : v3_;
 
-						uv[(i * (hC - 1) + j) * 4] = new Vector2(uu0, vv0);
-						uv[(i * (hC - 1) + j) * 4 + 1] = new Vector2(uu0, vv3);
+						uv[(i * (hC - 1) + j) * 4] = new Vector2(u0, v0);
+						uv[(i * (hC - 1) + j) * 4 + 1] = new Vector2(u0, vv3);
 						uv[(i * (hC - 1) + j) * 4 + 2] = new Vector2(uu3, vv3);
-						uv[(i * (hC - 1) + j) * 4 + 3] = new Vector2(uu3, vv0);
+						uv[(i * (hC - 1) + j) * 4 + 3] = new Vector2(uu3, v0);
 
 						// Two triangles per tile, 0-1-2 and 2-3-0, matching the winding of the
 						// single quad path.

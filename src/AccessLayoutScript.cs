@@ -448,8 +448,7 @@ public class AccessLayoutScript : AccessEventHandler
 			// Converts the pixel rect to world units through the GUI camera ratio; the collider
 			// size depends on this.
 			Vector2 ratio = guiScript.ratioScreenToWorld;
-			Vector2 ret = new Vector2(rect.width * ratio.x, rect.height * ratio.y);
-			return ret;
+			return new Vector2(rect.width * ratio.x, rect.height * ratio.y);
 		}
 	}
 
