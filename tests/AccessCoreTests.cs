@@ -71,7 +71,7 @@ public class AccessCoreTests
         void OnEnd(int n) { got.Add("end" + n); }
         Manager.MessageRegister(me, MessageName.Game_End, OnEnd);
         Manager.MessageCall(this, MessageName.Game_End, 5);
-        Manager.MessageUnRegister(me, MessageName.Game_End, OnEnd);
+        Manager.MessageUnRegister<int>(me, MessageName.Game_End, OnEnd);
         Manager.MessageCall(this, MessageName.Game_End, 6);
         Assert.Equal("end5", got[got.Count - 1]);
 

@@ -25,11 +25,6 @@ namespace ACCESS.Message
             Register(listener, name, method);
         }
 
-        public static void MessageRegister(object listener, MessageName name, AllInOne method)
-        {
-            Register(listener, name.ToString(), method);
-        }
-
         public static void MessageRegister(object listener, MessageName name, Delegate method)
         {
             Register(listener, name.ToString(), method);
@@ -58,16 +53,6 @@ namespace ACCESS.Message
         public static void MessageUnRegister(object listener, string name, AllInOne method)
         {
             UnRegister(listener, name, method);
-        }
-
-        public static void MessageUnRegister(object listener, MessageName name, AllInOne method)
-        {
-            UnRegister(listener, name.ToString(), method);
-        }
-
-        public static void MessageUnRegister(object listener, MessageName name, Delegate method)
-        {
-            UnRegister(listener, name.ToString(), method);
         }
 
         public static void MessageUnRegister<T>(object listener, string name, Action<T> method)
